@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds only an Animator reference.
+/// </summary>
+public class CameraMoveAnimation : MonoBehaviour
+{
+    public Animator anim;
+}

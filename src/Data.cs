@@ -1,0 +1,198 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Stores objects under persistentDataPath as "tag.fileType" with BinaryFormatter, and keeps an
+/// index of them in SavedDataInfo.dat.
+/// </summary>
+public static class Data
+{
+    [Serializable]
+    class SavedInfo
+    {
+        public string filename;
+        private string asd;
+        public string fileType = "dat";
+
+    };
+
+    private static List<SavedInfo> si;
+
+    /// <summary>
+    /// Loads the index once; if the file is missing the list starts empty.
+    /// </summary>
+    static Data()
+    {
+        SavedInfo[] tmpArray = LoadObjectArray<SavedInfo>("SavedDataInfo", "dat");
+        if (tmpArray == null)
+        {
+            si = new List<SavedInfo>();
+        }
+        else
+        {
+            si = new List<SavedInfo>(tmpArray);
+        }
+    }
+
+    public static void SaveObject(string tag, object o, string fileType = "dat")
+    {
+        bool foundInfo = false;
+        BinaryFormatter bf = new BinaryFormatter();
+        // File.Create overwrites an existing file with the same tag and type.
+        FileStream file = File.Create(Application.persistentDataPath + "//" + tag + "." + fileType);
+
+        SavedInfo siTmp = new SavedInfo();
+        siTmp.filename = tag;
+        siTmp.fileType = fileType;
+
+        // The index is keyed on name plus type, so saving again adds no duplicate entry.
+        for (int i = 0; i < si.Count; i++)
+        {
+            if (si[i].filename == siTmp.filename && siTmp.fileType == si[i].fileType)
+            {
+                foundInfo = true;
+            }
+        }
+        if (!foundInfo)
+        {
+            si.Add(siTmp);
+        }
+
+        SaveInfo();
+        // o's type must be marked Serializable or Serialize throws.
+        bf.Serialize(file, (object)o);
+        file.Close();
+
+    }
+
+    public static void SaveObjectArray<T>(string tag, T[] o, string fileType = "dat") where T : new()
+    {
+        bool foundInfo = false;
+        BinaryFormatter bf = new BinaryFormatter();
+        FileStream file = File.Create(Application.persistentDataPath + "//" + tag + "." + fileType);
+
+        SavedInfo siTmp = new SavedInfo();
+        siTmp.filename = tag;
+        siTmp.fileType = fileType;
+
+        for (int i = 0; i < si.Count; i++)
+        {
+            if (si[i].filename == siTmp.filename && siTmp.fileType == si[i].fileType)
+            {
+                foundInfo = true;
+            }
+        }
+        if (!foundInfo)
+        {
+            si.Add(siTmp);
+        }
+
+        SaveInfo();
+        bf.Serialize(file, o);
+        file.Close();
+    }
+
+    /// <summary>
+    /// Returns null when no file exists, so callers must check before casting.
+    /// </summary>
+    public static object LoadObject(string tag, string fileType = "dat")
+    {
+        if (File.Exists(Application.persistentDataPath + "//" + tag + "." + fileType))
+        {
+            BinaryFormatter bf = new BinaryFormatter();
+            FileStream file = File.Open(Application.persistentDataPath + "//" + tag + "." + fileType, FileMode.Open);
+            object save = null;
+
+            save = bf.Deserialize(file);
+
+            file.Close();
+
+            return save;
+        }
+
+        return null;
+
+    }
+
+    public static T[] LoadObjectArray<T>(string tag, string fileType = "dat") where T : new()
+    {
+        if (File.Exists(Application.persistentDataPath + "//" + tag + "." + fileType))
+        {
+
+            T[] save;
+            BinaryFormatter bf = new BinaryFormatter();
+            FileStream file = File.Open(Application.persistentDataPath + "//" + tag + "." + fileType, FileMode.Open);
+
+            // 'as' yields null if the file holds something other than a T[].
+            save = bf.Deserialize(file) as T[];
+
+            file.Close();
+
+            return save;
+        }
+
+        return null;
+
+    }
+
+    /// <summary>
+    /// The index is not updated, so the entry stays listed.
+    /// </summary>
+    public static void DeleteSavedData(string tag, string fileType = "dat")
+    {
+        File.Delete(Application.persistentDataPath + "//" + tag + "." + fileType);
+    }
+
+    public static void DeleteDataByFileType(string fileType)
+    {
+        // Runs backwards so that RemoveAt does not skip the following entry.
+        for (int i = si.Count - 1; i >= 0; i--)
+        {
+            if (si[i].fileType == fileType)
+            {
+                File.Delete(Application.persistentDataPath + "//" + si[i].filename + "." + si[i].fileType);
+                si.RemoveAt(i);
+            }
+        }
+
+        SaveInfo();
+
+        Debug("dat");
+    }
+
+    public static void DeleteAllData()
+    {
+        // Only files recorded in the index are deleted.
+        for (int i = 0; i < si.Count; i++)
+        {
+            File.Delete(Application.persistentDataPath + "//" + si[i].filename + "." + si[i].fileType);
+        }
+
+        si.Clear();
+        SaveInfo();
+    }
+
+    private static void SaveInfo()
+    {
+
+        BinaryFormatter bf = new BinaryFormatter();
+        FileStream file = File.Create(Application.persistentDataPath + "//" + "SavedDataInfo" + "." + "dat");
+
+        // Written as an array because the static constructor reads it back as SavedInfo[].
+        bf.Serialize(file, (object)si.ToArray());
+        file.Close();
+    }
+
+    // debug all data
+    public static void Debug(string fileType = "dat")
+    {
+        for (int i = 0; i < si.Count; i++)
+        {
+            Debugger.Log(si[i].filename + "." + si[i].fileType);
+        }
+    }
+}

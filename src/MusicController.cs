@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class MusicController : MonoBehaviour
+{
+    public static MusicController instance;
+    /// <summary>
+    /// The first instance to start is kept; any later one destroys its GameObject.
+    /// </summary>
+    void Start()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+        else
+        {
+            Destroy(gameObject);
+        }
+    }
+}

@@ -1,0 +1,363 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Rolls a rarity and an item for a loot box, shows it, pays caps and unlocks the item when its
+/// button is pressed.
+/// </summary>
+public class OpenLootbox : MonoBehaviour
+{
+    AudioSource aSource;
+
+    public GameObject wallLootboxItem, floorLootboxItem, ballLootboxItem, tableLootboxItem, musicLootboxItem, cupLootboxItem;
+    public AudioClip commonClip, rareClip, epicClip, legeClip;
+    string rar = "common";
+    Item selected;
+    LootBoxItem lbi;
+    GameObject selectedItem, selectedLootbox, itemShowing;
+    public GameObject itemInfo;
+    bool isShowing, isAllowedItem;
+
+    Timeri t;
+    bool isTime;
+
+    private void Start()
+    {
+        // Uses the third AudioSource on the main camera; the camera needs at least three or this
+        // throws.
+        aSource = Camera.main.GetComponents<AudioSource>()[2];
+        t = new Timeri();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (isShowing && isTime && Input.touchCount > 0)
+        {
+            // Screen y counts from the bottom, so taps in the lowest 400 pixels do not dismiss the
+            // item.
+            if (Input.touches[0].position.y > 400)
+            {
+                NextItem();
+            }
+        }
+
+        // isTime gates dismissal, so the shown item cannot be skipped until t reports 2f.
+        if (isShowing && t.IsTime(2f))
+        {
+            isTime = true;
+        }
+    }
+
+    void NextItem()
+    {
+        isShowing = false;
+        isTime = false;
+        Destroy(itemShowing);
+        this.GetComponent<Menu>().QuitGame();
+        itemInfo.GetComponent<MoveBackAndForth>().Hide();
+    }
+
+    void ShrinkAndDestroy()
+    {
+        this.GetComponent<VolumeController>().UnMuteVolume();
+    }
+
+    void ShowItem()
+    {
+        string rarityColor = "black";
+
+        int caps = RandomizeCaps();
+        isShowing = true;
+        // Rarity strings must match exactly; any other value leaves the colour black and the clip
+        // from the previous box.
+        if (selected.rarity == "common")
+        {
+            rarityColor = "cyan";
+            aSource.clip = commonClip;
+        }
+        if (selected.rarity == "rare")
+        {
+            rarityColor = "orange";
+            aSource.clip = rareClip;
+        }
+        else if (selected.rarity == "epic")
+        {
+            rarityColor = "purple";
+            aSource.clip = epicClip;
+        }
+        else if (selected.rarity == "legendary")
+        {
+            rarityColor = "yellow";
+            aSource.clip = legeClip;
+        }
+
+        itemShowing = (GameObject)GameObject.Instantiate(selectedItem);
+        itemShowing.transform.position = selectedLootbox.transform.GetChild(0).transform.position;
+
+        itemInfo.GetComponent<MoveBackAndForth>().Show();
+        itemInfo.transform.Find("info_bar/title").GetComponent<Text>().text = "" + selected.type + ": <b>" + selected.name + "</b>";
+        itemInfo.transform.Find("info_bar/rarity").GetComponent<Text>().text = "<color="+ rarityColor + ">(" + selected.rarity + ")</color>";
+        itemInfo.transform.Find("info_bar/cost").GetComponent<Text>().text = "" + caps;
+
+        // Cleared first so each opened box leaves only one listener and the button unlocks only
+        // the current item.
+        itemInfo.transform.Find("info_bar/Button").GetComponent<Button>().onClick.RemoveAllListeners();
+        itemInfo.transform.Find("info_bar/Button").GetComponent<Button>().onClick.AddListener
+        (
+            () =>
+            {
+                if (selected.type == "Floor texture")
+                {
+                    CustomizeController.texturesFloor.Unlock(selected.index, true);
+                }
+                if (selected.type == "Wall texture")
+                {
+                    CustomizeController.texturesWall.Unlock(selected.index, true);
+
+                }
+                if (selected.type == "Ball texture")
+                {
+                    CustomizeController.texturesBall.Unlock(selected.index, true);
+
+                }
+
+                if (selected.type == "Cup texture")
+                {
+                    CustomizeController.texturesCup.Unlock(selected.index, true);
+                }
+
+                if (selected.type == "Table texture")
+                {
+                    CustomizeController.texturesTable.Unlock(selected.index, true);
+                    this.GetComponent<Cups>().MakeCups(10);
+                }
+                if (selected.type == "Soundtrack")
+                {
+                    CustomizeController.audios.Unlock(selected.index, true);
+                }
+                NotificationText.instance.ShowNotification(selected.name + " selected!", "SELECTED!");
+                NextItem();
+            }
+        );
+
+        aSource.volume = AudioSettings.effectVolume;
+        aSource.Play();
+        selectedLootbox.AddComponent<ShrinkAndDestroy>();
+        // Caps are paid as soon as the item is shown, whether or not the unlock button is pressed.
+        Currency.instance.AddCaps(caps);
+        selectedLootbox.GetComponent<Animator>().Play("open", 0, 0);
+        selectedLootbox.GetComponent<Briefcase>().Open();
+        // Volume is muted in OpenLootBox and restored 4 seconds after the item appears.
+        Invoke("ShrinkAndDestroy", 4f);
+    }
+
+    int RandomizeCaps()
+    {
+        // The int overload of Random.Range excludes its max, so +1 makes macCaps reachable: 5 and
+        // 10 give 5 to 10.
+        return Random.Range(lbi.minCaps, lbi.macCaps + 1);
+    }
+    int debugCount = 0;
+
+    public void OpenLootBox(int index, GameObject lootbox)
+    {
+        this.GetComponent<Menu>().HideOpenButton();
+        lbi = LootBoxManager.lootboxes[index];
+        Destroy(lootbox.GetComponent<LootboxShake>());
+        // Gives 1 to 100. Bands are cumulative: with commonChance 60 and rareChance 25, 1–59 is
+        // common and 60–84 is rare. A roll past every band keeps rar from the previous box.
+        int chance = Random.Range(1, 101);
+        if (chance < lbi.commonChance)
+        {
+            rar = "common";
+        }
+        else if (chance - lbi.commonChance < lbi.rareChance)
+        {
+            rar = "rare";
+        }
+        else if ((chance - lbi.commonChance - lbi.rareChance) < lbi.epicChance)
+        {
+            rar = "epic";
+        }
+        else if ((chance - lbi.commonChance - lbi.rareChance - lbi.epicChance) < lbi.legeChance)
+        {
+            rar = "legendary";
+        }
+
+        
+        // RandomizeItem increments debugCount, so this stops after 1000 attempts even if every
+        // category is exhausted, leaving selected null.
+        do
+        {
+            RandomizeItem();
+            // A null result means nothing is left at this rarity in that category, so the rarity
+            // is rolled again before the next attempt.
+            if (selected == null)
+            {
+                isAllowedItem = false;
+                 chance = Random.Range(1, 101);
+                if (chance < lbi.commonChance)
+                {
+                    rar = "common";
+                }
+                else if (chance - lbi.commonChance < lbi.rareChance)
+                {
+                    rar = "rare";
+                }
+                else if ((chance - lbi.commonChance - lbi.rareChance) < lbi.epicChance)
+                {
+                    rar = "epic";
+                }
+                else if ((chance - lbi.commonChance - lbi.rareChance - lbi.epicChance) < lbi.legeChance)
+                {
+                    rar = "legendary";
+                }
+            }
+
+        } while (!isAllowedItem && debugCount < 1000);
+        debugCount = 0;
+        // Reset so the next box starts with no item marked as allowed.
+        isAllowedItem = false;
+        
+
+        
+        selectedLootbox = lootbox;
+        if (selected != null)
+        {
+            // The delay lets the box opening start before the item appears.
+            Invoke("ShowItem", 0.7f);
+        }
+        else
+        {
+            NotificationText.instance.ShowNotification("You have all items!", "NOTE!");
+        }
+        this.GetComponent<VolumeController>().MuteVolume();
+    }
+
+    void RandomizeItem()
+    {
+        debugCount++;
+        // The int overload excludes 6, so all six categories, 0 to 5, are equally likely.
+        switch (Random.Range(0, 6))
+        {
+            case 0:
+                RandomizeTextureToWall();
+                selectedItem = wallLootboxItem;
+                break;
+            case 1:
+                RandomizeTextureToFloor();
+                selectedItem = floorLootboxItem;
+                break;
+            case 2:
+                RandomizeTextureToBall();
+                selectedItem = ballLootboxItem;
+                break;
+            case 3:
+                RandomizeTextureToTable();
+                selectedItem = tableLootboxItem;
+                break;
+            case 4:
+                RandomizeSoundtrack();
+                selectedItem = musicLootboxItem;
+                break;
+            case 5:
+                RandomizeTextureToCup();
+                selectedItem = cupLootboxItem;
+                break;
+        }
+    }
+    #region Randomize item methods
+    void RandomizeTextureToWall()
+    {
+        selected = CustomizeController.texturesWall.RandomizeLootboxItem(rar);
+        if (selected != null)
+        {
+            isAllowedItem = true;
+            selected.type = "Wall texture";
+            // The preview object's material is set to the chosen texture so the shown item matches
+            // what unlocks.
+            wallLootboxItem.GetComponentInChildren<MeshRenderer>().material = CustomizeController.texturesWall.file[selected.index];
+        }
+        else
+        {
+            isAllowedItem = false;
+        }
+    }
+    void RandomizeTextureToFloor()
+    {
+        selected = CustomizeController.texturesFloor.RandomizeLootboxItem(rar);
+        if (selected != null)
+        {
+            isAllowedItem = true;
+            selected.type = "Floor texture";
+            floorLootboxItem.GetComponentInChildren<MeshRenderer>().material = CustomizeController.texturesFloor.file[selected.index];
+        }
+        else
+        {
+            isAllowedItem = false;
+        }
+    }
+
+    void RandomizeTextureToBall()
+    {
+        selected = CustomizeController.texturesBall.RandomizeLootboxItem(rar);
+        if (selected != null)
+        {
+            isAllowedItem = true;
+            selected.type = "Ball texture";
+            ballLootboxItem.GetComponentInChildren<MeshRenderer>().material = CustomizeController.texturesBall.file[selected.index];
+        }
+        else
+        {
+            isAllowedItem = false;
+        }
+    }
+
+    void RandomizeTextureToTable()
+    {
+        selected = CustomizeController.texturesTable.RandomizeLootboxItem(rar);
+        if (selected != null)
+        {
+            isAllowedItem = true;
+            selected.type = "Table texture";
+            tableLootboxItem.GetComponentInChildren<MeshRenderer>().material = CustomizeController.texturesTable.file[selected.index];
+        }
+        else
+        {
+            isAllowedItem = false;
+        }
+    }
+
+    void RandomizeTextureToCup()
+    {
+        selected = CustomizeController.texturesCup.RandomizeLootboxItem(rar);
+        if (selected != null)
+        {
+            isAllowedItem = true;
+            selected.type = "Cup texture";
+            cupLootboxItem.GetComponentInChildren<MeshRenderer>().material = CustomizeController.texturesCup.file[selected.index];
+        }
+        else
+        {
+            isAllowedItem = false;
+        }
+    }
+
+
+    void RandomizeSoundtrack()
+    {
+        // Soundtracks have no preview mesh, so no material is set.
+        selected = CustomizeController.audios.RandomizeLootboxItem(rar);
+        if (selected != null)
+        {
+            isAllowedItem = true;
+            selected.type = "Soundtrack";
+        }
+        else
+        {
+            isAllowedItem = false;
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,73 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class TrickUI : MonoBehaviour {
+
+	public GameObject throws;
+	Text textThrows;
+	public GameObject UILeft, UIRight;
+	public Text reward;
+	void Start () {
+		textThrows = throws.GetComponent<Text> ();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Remaining throws, i.e. the level's allowance minus throws made so far.
+		textThrows.text = (TrickPopup.throwCount - Touch.throwCount).ToString ();
+	}
+
+	public void HomeButtonPress() {
+		GetComponent<Popup> ().OpenPopup ("Do you want to quit trick game?", QuitGame, null, false);
+	}
+
+	public void QuitGame() {
+		if (TrickGame.showAdd) {
+			TrickGame.ShowAdd();	
+		}
+		Touch.isEnabled = false;
+		TrickGame.isTrickGame = false;
+		State.isTrickGame = false;
+		// LoadScene completes on the next frame, so Retry below still runs first.
+		Tools.OpenScene (1);
+		TrickGameScore.Retry ();
+	}
+
+	public void TryAgainButton() {
+		GetComponent<Popup> ().OpenPopup ("Do you want to try again?", TryAgain, null, false);
+	}
+
+	public void TryAgain() {
+		if (TrickGame.showAdd) {
+			TrickGame.ShowAdd();
+		}
+		// Retry does not clear Touch.throwCount, so it is reset here before the level reloads.
+		Touch.throwCount = 0;
+		TrickGameScore.Retry ();
+		Tools.OpenScene (State.trickGameLevel);
+	}
+
+	/// <summary>
+	/// Returns to level selection without loading a scene. The camera moves to settings, the side
+	/// panels slide in and both popups close.
+	/// </summary>
+	void ToLevelSelection() {
+		if (TrickGame.showAdd) {
+			TrickGame.ShowAdd();
+		}
+		GetComponent<CameraPositionController> ().CameraModeToSettings ();
+		TrickCamera.isEnabled = false;
+		UIRight.GetComponent<MoveBackAndForth> ().Show ();
+		UILeft.GetComponent<MoveBackAndForth> ().Show ();
+		GetComponent<TrickPopup> ().popupWindow.SetActive (false);
+		GetComponent<TrickScorePopup> ().popupWindow.SetActive (false);
+		Camera.main.GetComponent<Animator> ().enabled = false;
+		TrickGameScore.Retry ();
+	}
+
+	public void LevelSelectButtonPressed() {
+		GetComponent<Popup> ().OpenPopup ("Are you sure you want to go to level selection?", ToLevelSelection, null, false);
+
+	}
+
+
+}
