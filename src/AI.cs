@@ -9,6 +9,7 @@ public partial class AI : MonoBehaviour
 
     private float maxX = 0.05f;
     private float maxZ = 0.8f;
+    private Vector3 position;
     
     Timeri t;
 

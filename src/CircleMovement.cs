@@ -4,6 +4,7 @@ public partial class CircleMovement : MonoBehaviour
 {
     public GameObject Center;
     float rLenght;
+    Vector3 c, p, r, n;
 
     public float radius = 1.0f;
     public float speed = 1.0f;

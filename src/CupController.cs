@@ -188,7 +188,7 @@ public class CupController : MonoBehaviour {
     private void HandleTouch() {
         // Only the first touch is read, and only the opponent cups array can be dragged.
         if (Input.touchCount > 0 && isOrganizeMode) {
-            Touch touch = Input.touches[0];
+            UnityEngine.Touch touch = Input.touches[0];
             Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, 0.8f));
             for (int i = 0; i < cups.Length; i++) {
                 // A cup is grabbed only when none is held yet, so the selection sticks while the

@@ -34,6 +34,12 @@ public class DailyQuest : MonoBehaviour {
         textReward = popup.transform.GetChild(0).Find("text_bottom").GetComponent<Text>();
         cupCount=PlayerPrefs.GetInt("quest_cups", 0);
         count = PlayerPrefs.GetInt("quest_count", 1);
+        string today = System.DateTime.Today.ToString("yyyy-MM-dd");
+        if (PlayerPrefs.GetString("quest_day", today) != today)
+        {
+            DayChanged();
+        }
+        PlayerPrefs.SetString("quest_day", today);
 
 
     }

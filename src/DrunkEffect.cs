@@ -13,6 +13,7 @@ public partial class DrunkEffect : MonoBehaviour
     public float maxDistance = 0.1f;
     public float maxAngle = 45f;
     float movement;
+    Vector3 direction, pos, origo;
     bool isInitialized;
     float player1drunkness;
     float player2drunkness;
@@ -25,6 +26,14 @@ public partial class DrunkEffect : MonoBehaviour
         direction = UnityEngine.Random.insideUnitCircle;
         direction = new Vector3(direction.x, 0, direction.y) * speed;
         pos = transform.position;
+    }
+
+    void Update()
+    {
+        if (isDrunkModeOn)
+        {
+            MoveCamera();
+        }
     }
 
     private void CreateDirection()

@@ -24,6 +24,8 @@ public partial class Menu : MonoBehaviour
 
     private int isFirstTime;
 
+    private Vector3 touchOrigin;
+
     /// <summary>
     /// awake method
     /// </summary>
@@ -97,7 +99,7 @@ public partial class Menu : MonoBehaviour
         // Only the first touch is read; further fingers are ignored.
         if (Input.touchCount > 0)
         {
-            Touch touch = Input.touches[0];
+            UnityEngine.Touch touch = Input.touches[0];
 
             if (touch.phase == TouchPhase.Began)
             {

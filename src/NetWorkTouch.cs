@@ -42,6 +42,9 @@ public partial class NetWorkTouch : NetworkBehaviour
     /// </summary>
     int limit = 1360;
 
+    Vector3 touchOrigin, helpLine;
+    Vector2 touchStart, start, last;
+
     public NetWorkTouch() {
         limit = 1360;
         // touchOrigin starts at -1,-1,-1 until the first Began sets it.

@@ -23,6 +23,8 @@ public partial class OnlineTouch : NetworkBehaviour {
 	float opponentAngle;
 	static float ownAngle;
 	int limit;
+	Vector3 touchOrigin, helpLine;
+	Vector2 touchStart, start, last;
 	void Start () {
 		// Touches at or above limit are outside the throw area. Example: a 1920 px tall screen
 		// gives 1360, a 2220 px screen gives 1360 + 150 = 1510 (integer division).
@@ -115,7 +117,7 @@ public partial class OnlineTouch : NetworkBehaviour {
 				if (Input.touchCount > 0) {
 					// Only touches below limit drive the ball.
 					if(Input.touches[0].position.y < limit){
-						Touch touch = Input.touches [0];
+						UnityEngine.Touch touch = Input.touches [0];
 
 						Vector3 pos = cam.ScreenToWorldPoint (new Vector3 (touch.position.x, touch.position.y, 0.1f));
 
@@ -204,7 +206,7 @@ public partial class OnlineTouch : NetworkBehaviour {
 			}
 			if (isChangingAngle) {
 				if (Input.touchCount > 0) {
-					Touch touch = Input.touches [0];
+					UnityEngine.Touch touch = Input.touches [0];
 					if (touch.phase == TouchPhase.Began) {
 						touchOrigin = touch.position;
 					}
@@ -260,7 +262,7 @@ public partial class OnlineTouch : NetworkBehaviour {
 		ResetFlags ();
 		isBlocking = true;
 	}
-	public void TouchModeToThrow(){
+	public static void TouchModeToThrow(){
 		ResetFlags ();
 		isThrowing = true;
 	}

@@ -277,7 +277,7 @@ public class OpenLootbox : MonoBehaviour
             selected.type = "Wall texture";
             // The preview object's material is set to the chosen texture so the shown item matches
             // what unlocks.
-            wallLootboxItem.GetComponentInChildren<MeshRenderer>().material = CustomizeController.texturesWall.file[selected.index];
+            wallLootboxItem.GetComponentInChildren<MeshRenderer>().material = (Material)CustomizeController.texturesWall.file[selected.index];
         }
         else
         {
@@ -291,7 +291,7 @@ public class OpenLootbox : MonoBehaviour
         {
             isAllowedItem = true;
             selected.type = "Floor texture";
-            floorLootboxItem.GetComponentInChildren<MeshRenderer>().material = CustomizeController.texturesFloor.file[selected.index];
+            floorLootboxItem.GetComponentInChildren<MeshRenderer>().material = (Material)CustomizeController.texturesFloor.file[selected.index];
         }
         else
         {
@@ -306,7 +306,7 @@ public class OpenLootbox : MonoBehaviour
         {
             isAllowedItem = true;
             selected.type = "Ball texture";
-            ballLootboxItem.GetComponentInChildren<MeshRenderer>().material = CustomizeController.texturesBall.file[selected.index];
+            ballLootboxItem.GetComponentInChildren<MeshRenderer>().material = (Material)CustomizeController.texturesBall.file[selected.index];
         }
         else
         {
@@ -321,7 +321,7 @@ public class OpenLootbox : MonoBehaviour
         {
             isAllowedItem = true;
             selected.type = "Table texture";
-            tableLootboxItem.GetComponentInChildren<MeshRenderer>().material = CustomizeController.texturesTable.file[selected.index];
+            tableLootboxItem.GetComponentInChildren<MeshRenderer>().material = (Material)CustomizeController.texturesTable.file[selected.index];
         }
         else
         {
@@ -336,7 +336,7 @@ public class OpenLootbox : MonoBehaviour
         {
             isAllowedItem = true;
             selected.type = "Cup texture";
-            cupLootboxItem.GetComponentInChildren<MeshRenderer>().material = CustomizeController.texturesCup.file[selected.index];
+            cupLootboxItem.GetComponentInChildren<MeshRenderer>().material = (Material)CustomizeController.texturesCup.file[selected.index];
         }
         else
         {

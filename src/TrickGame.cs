@@ -1,9 +1,18 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class TrickGameController : MonoBehaviour{
+public class TrickGame : MonoBehaviour{
 	
-	public static TrickGameController instance;
+	public static TrickGame instance;
+
+	[System.Serializable]
+	public class StarData {
+		public int starCount;
+	}
+
+	public static StarData sd = new StarData();
+	public static int currentThrows;
+	public static bool showAdd;
 	
 	public GameObject ChangeAnglePosition;
 	public GameObject changeAngleArrow;
@@ -15,7 +24,7 @@ public class TrickGameController : MonoBehaviour{
 	public Touch touch;
 	public Menu menu;
 	
-	public bool isTrickGame;
+	public static bool isTrickGame;
 	private bool isChangeAngle = false;
 
 
@@ -96,5 +105,11 @@ public class TrickGameController : MonoBehaviour{
 			changeAngleArrow.SetActive(false);
 			ChangeAngleText.gameObject.SetActive(false);
 		}
+	}
+
+	public static void ShowAdd(){
+		Ads.instance.ShowAd();
+		showAdd = false;
+		currentThrows = 0;
 	}
 }

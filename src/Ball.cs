@@ -1,0 +1,77 @@
+using UnityEngine;
+
+/// <summary>
+/// The ball prefab's script: whose throw it is, whether it bounced on the table, and the first cup
+/// it lands in.
+/// </summary>
+public class Ball : MonoBehaviour
+{
+    public bool isThrown;
+    public bool isBounce;
+    public bool isPlayer1Turn;
+
+    bool isAIThrow;
+    bool isScored;
+    Timeri t;
+
+    void Start()
+    {
+        t = new Timeri();
+        isAIThrow = AI.isAITurn;
+        if (LocalMatch.isLocalMatch)
+        {
+            isPlayer1Turn = LocalMatch.isPlayerOneTurn;
+        }
+        else if (OnlineGame.isOnlineGame)
+        {
+            isPlayer1Turn = OnlineGame.isPlayer1;
+        }
+        else
+        {
+            isPlayer1Turn = !AI.isAITurn;
+        }
+    }
+
+    void Update()
+    {
+        // A thrown ball is cleared away after a few seconds, whether it scored or not.
+        if (isThrown && t.IsTime(5f))
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    void OnCollisionEnter(Collision collision)
+    {
+        if (collision.gameObject.name == "table")
+        {
+            isBounce = true;
+        }
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (isScored || (other.name != "own_cup" && other.name != "opponent_cup"))
+        {
+            return;
+        }
+        isScored = true;
+        GameObject rig = Camera.main.transform.parent.gameObject;
+        rig.GetComponent<Cups>().BallInCup(this, other.gameObject);
+
+        if (!Menu.isInMenu)
+        {
+            // Same delay as the bounce rule's extra cups in Cups.DestroyRandomCup.
+            Destroy(other.gameObject, 0.7f);
+            if (!isAIThrow)
+            {
+                DailyQuest.Score();
+            }
+        }
+
+        if (TrickGame.isTrickGame)
+        {
+            rig.GetComponent<TrickScorePopup>().Score();
+        }
+    }
+}
