@@ -51,7 +51,9 @@ public class Ball : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (isScored || (other.name != "own_cup" && other.name != "opponent_cup"))
+        // Player 1 throws at the opponent cups, the other side at the own cups, as Cups.BallInCup
+        // counts them.
+        if (isScored || other.name != (isPlayer1Turn ? "opponent_cup" : "own_cup"))
         {
             return;
         }

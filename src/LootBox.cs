@@ -112,7 +112,11 @@ public class LootBox : MonoBehaviour
         {
             GetComponent<OpenLootbox>().OpenLootBox(id, briefcases[selectedPosition]);
             LootBoxManager.lootboxes.RemoveAt(id);
-            if (LootBoxManager.openingLootboxIndex > id)
+            if (LootBoxManager.openingLootboxIndex == id)
+            {
+                LootBoxManager.isOpening = false;
+            }
+            else if (LootBoxManager.openingLootboxIndex > id)
             {
                 LootBoxManager.openingLootboxIndex--;
             }

@@ -44,6 +44,12 @@ public class TrickGame : MonoBehaviour{
 		if(sceneId > -1){
 			scenes[sceneId].transform.GetChild(0).gameObject.SetActive(true);
 		}
+
+		// A reload by TrickUI.TryAgain resumes the level; the room's AI stays out of it.
+		if(isTrickGame && sceneId > -1){
+			AI.isAITurn = false;
+			StartScene(sceneId);
+		}
 		
 		changeAngleArrow.SetActive(false);
 		ChangeAngleText.gameObject.SetActive(false);
@@ -81,6 +87,7 @@ public class TrickGame : MonoBehaviour{
 		}
 
 		Touch.isEnabled = true;
+		Touch.throwCount = 0;
 
 		DailyQuest.Hide();
 

@@ -34,6 +34,19 @@ public abstract class GameTest : IDisposable
         Application.logMessageReceived += OnLog;
     }
 
+    /// <summary>
+    /// Types the lines into the example, as a player would, and returns what it printed.
+    /// </summary>
+    protected static string Play(params string[] lines)
+    {
+        StringWriter output = new StringWriter();
+        foreach (string line in lines)
+        {
+            Game.Do(line, output);
+        }
+        return output.ToString();
+    }
+
     void OnLog(string condition, string stackTrace, LogType type)
     {
         if (type == LogType.Exception || type == LogType.Error)

@@ -60,6 +60,7 @@ namespace UnityEngine
                 if (c is Animator a && !a.destroyed && a.isActiveAndEnabled) a.Advance(Time.deltaTime);
             CallAll("LateUpdate");
             GUI.drawn.Clear();
+            GUI.buttons.Clear();
             CallAll("OnGUI");
             ProcessDestroys();
             Input.Clear();
@@ -83,6 +84,7 @@ namespace UnityEngine
             quitRequested = false;
             Input.Clear();
             GUI.drawn.Clear();
+            GUI.buttons.Clear();
             SceneManager.Reset();
             Physics.Reset();
             NetworkManager.ResetState();

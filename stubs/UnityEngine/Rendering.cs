@@ -91,10 +91,12 @@ namespace UnityEngine
         public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle();
     }
 
-    // Nothing is drawn: labels, boxes and buttons record their text in GUI.drawn for the host.
+    // Nothing is drawn: labels, boxes and buttons record their text in GUI.drawn for the host, and
+    // buttons their rect in GUI.buttons.
     public static class GUI
     {
         public static readonly List<string> drawn = new List<string>();
+        public static readonly Dictionary<string, Rect> buttons = new Dictionary<string, Rect>();
         public static GUISkin skin = new GUISkin();
 
         public static void Label(Rect position, string text) => drawn.Add(text);
@@ -104,6 +106,7 @@ namespace UnityEngine
         public static bool Button(Rect position, string text)
         {
             drawn.Add(text);
+            buttons[text] = position;
             foreach (var t in Input.touches)
                 if (t.phase == TouchPhase.Ended && position.Contains(new Vector2(t.position.x, Screen.height - t.position.y)))
                     return true;
