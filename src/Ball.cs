@@ -14,7 +14,8 @@ public class Ball : MonoBehaviour
     bool isScored;
     Timeri t;
 
-    void Start()
+    // Awake, at the throw itself: AIMatch ends the AI's turn in the frame of its last throw.
+    void Awake()
     {
         t = new Timeri();
         isAIThrow = AI.isAITurn;
@@ -61,19 +62,21 @@ public class Ball : MonoBehaviour
         GameObject rig = Camera.main.transform.parent.gameObject;
         rig.GetComponent<Cups>().BallInCup(this, other.gameObject);
 
-        if (!Menu.isInMenu)
+        // A trick level keeps its cup for the next attempt.
+        if (TrickGame.isTrickGame)
+        {
+            rig.GetComponent<TrickScorePopup>().Score();
+        }
+        else if (!Menu.isInMenu)
         {
             // Same delay as the bounce rule's extra cups in Cups.DestroyRandomCup.
             Destroy(other.gameObject, 0.7f);
+            // A hit cup catches no second ball while it goes.
+            other.enabled = false;
             if (!isAIThrow)
             {
                 DailyQuest.Score();
             }
-        }
-
-        if (TrickGame.isTrickGame)
-        {
-            rig.GetComponent<TrickScorePopup>().Score();
         }
     }
 }

@@ -72,6 +72,7 @@ public class Cups : MonoBehaviour {
                     opponentCupCount -= AIMatch.Rules.bounceThrow;
                     PopupText.instance.ShowText("Bounce!", Color.red, 1.3f, false);
                 } else {
+                    DestroyRandomCup(true, AIMatch.Rules.bounceThrow);
                     ownCupCount -= AIMatch.Rules.bounceThrow;
                     this.GetComponent<DrunkEffect>().Drink1();
                 }

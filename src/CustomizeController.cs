@@ -270,11 +270,9 @@ public class CustomizeController : MonoBehaviour
             Data.SaveObjectArray<Item>(folder, items.ToArray(), "dat");
             if (select)
             {
-                // The key is written before index is set to id, so the value stored is the
-                // previous index and not id.
-                Data.SaveObject(folder + " index", index, "dat");
                 index = id;
                 savedIndex = index;
+                Data.SaveObject(folder + " index", index, "dat");
                 if (file[index].GetType() == typeof(Material))
                 {
                     go.GetComponent<MeshRenderer>().material = (Material)(file[index]);

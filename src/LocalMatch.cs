@@ -37,6 +37,12 @@ public class LocalMatch : MonoBehaviour
             CheckThrows();
             CheckCups();
         }
+        else
+        {
+            // Menu.QuitGame turns the view back but not the turn, which the touch code reads in
+            // every mode (aim help, angle).
+            isPlayerOneTurn = true;
+        }
     }
 
     void UpdateUI()
@@ -94,8 +100,11 @@ public class LocalMatch : MonoBehaviour
 
     public void PlayButtonTap()
     {
-        player1 = PlayerPrefs.GetString("PLAYER1", "Player 1");
-        player2 = PlayerPrefs.GetString("PLAYER2", "Player 2");
+        player1 = PlayerPrefs.GetString("PLAYER1", "");
+        player2 = PlayerPrefs.GetString("PLAYER2", "");
+        // A name never typed, or typed empty.
+        player1 = player1 == "" ? "Player 1" : player1;
+        player2 = player2 == "" ? "Player 2" : player2;
         throws = PlayerPrefs.GetInt("NUMBER_OF_THROWS", 2);
 
         isLocalMatch = true;

@@ -111,6 +111,8 @@ public class LootBox : MonoBehaviour
         if (LootBoxManager.IsReadyByPosition(selectedPosition))
         {
             GetComponent<OpenLootbox>().OpenLootBox(id, briefcases[selectedPosition]);
+            // A shown item shrinks the briefcase away; with every item owned nothing would.
+            Destroy(briefcases[selectedPosition], 6f);
             LootBoxManager.lootboxes.RemoveAt(id);
             if (LootBoxManager.openingLootboxIndex == id)
             {

@@ -227,12 +227,12 @@ public class OpenLootbox : MonoBehaviour
         {
             // The delay lets the box opening start before the item appears.
             Invoke("ShowItem", 0.7f);
+            this.GetComponent<VolumeController>().MuteVolume();
         }
         else
         {
             NotificationText.instance.ShowNotification("You have all items!", "NOTE!");
         }
-        this.GetComponent<VolumeController>().MuteVolume();
     }
 
     void RandomizeItem()

@@ -12,6 +12,9 @@ public class TrickPopup : MonoBehaviour
     public GameObject popupWindow;
 
     Timeri t;
+    // Set once this attempt has ended (scored, or this popup shown), so that level select, which
+    // closes the popups, does not bring it back.
+    bool isDone;
 
     void Start()
     {
@@ -20,12 +23,23 @@ public class TrickPopup : MonoBehaviour
 
     void Update()
     {
-        if (TrickGame.isTrickGame && throwCount > 0 && Touch.throwCount >= throwCount && !popupWindow.activeSelf)
+        // A new attempt (StartScene or Try again) starts with no throws made.
+        if (Touch.throwCount == 0)
+        {
+            isDone = false;
+            t._t = 0;
+        }
+        if (GetComponent<TrickScorePopup>().popupWindow.activeSelf)
+        {
+            isDone = true;
+        }
+        if (TrickGame.isTrickGame && throwCount > 0 && Touch.throwCount >= throwCount && !isDone)
         {
             Touch.DisableTouch();
             // The last ball gets time to land before the level counts as failed.
-            if (t.IsTime(3f) && !GetComponent<TrickScorePopup>().popupWindow.activeSelf)
+            if (t.IsTime(3f))
             {
+                isDone = true;
                 popupWindow.SetActive(true);
             }
         }

@@ -1,0 +1,35 @@
+using UnityEngine;
+using Xunit;
+
+public class CustomizationTests : GameTest
+{
+    [Fact]
+    public void ALockedLookIsPreviewedThenBoughtWithCapsWhenAffordable()
+    {
+        Game.Boot();
+        Play("wait 4", "tap table", "pick dropdown_customize 4");
+
+        string o = Play("click button_right", "show");
+        Assert.Contains("cups 01Blue_common", o);
+        Assert.Contains("locked_icon: [lock]", o);
+        Assert.Contains("[Button] Buy", o);
+        o = Play("click button_right", "click button_right", "click Button", "show");
+        Assert.Contains("title: Chrome", o);
+        Assert.Contains("text_prompt: Do you want to buy this item for 150 Caps?", o);
+
+        o = Play("click button_yes", "wait 3", "show");
+        Assert.Contains("[Button] Owned (off)", o);
+        Assert.DoesNotContain("locked_icon", o);
+        Assert.Contains("text_caps: 150", o);
+        Assert.Equal(150, ((Currency.Caps)Data.LoadObject("caps", "dat")).amount);
+        Assert.True(Data.LoadObjectArray<Item>("Cup Textures", "dat")[3].isOwned);
+
+        o = Play("click button_right", "show");
+        Assert.Contains("cups 04Gold_legendary", o);
+        Assert.Contains("[Button] Not enough Caps (off)", o);
+        // Leaving reverts the locked preview to the look last chosen.
+        o = Play("back", "wait 2", "tap table", "wait 1", "show");
+        Assert.Contains("cups 03Chrome_epic", o);
+        Assert.Contains("text_caps: 150", o);
+    }
+}
