@@ -16,9 +16,7 @@ namespace UnityEngine.Advertisements
         public static int showCount;
 
         public static bool isSupported => true;
-        public static bool isInitialized { get; private set; }
-
-        public static void Initialize(string gameId, bool testMode = false) => isInitialized = true;
+        public static void Initialize(string gameId, bool testMode = false) { }
         public static void Show() => showCount++;
         public static void Show(string placementId, ShowOptions options)
         {
@@ -30,7 +28,6 @@ namespace UnityEngine.Advertisements
         {
             result = ShowResult.Finished;
             showCount = 0;
-            isInitialized = false;
         }
     }
 }

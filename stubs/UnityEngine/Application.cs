@@ -35,7 +35,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Log);
-        public static void LogWarning(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Warning);
         public static void LogError(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Error);
         public static void LogException(Exception e) =>
             Application.Log(e.GetType().Name + ": " + e.Message, e.StackTrace ?? "", LogType.Exception);

@@ -308,7 +308,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject s, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
         {
-            var d = new GameObject(s.name) { tag = s.tag, layer = s.layer };
+            var d = new GameObject(s.name) { tag = s.tag };
             d.activeSelfValue = s.activeSelfValue;
             map[s] = d;
             map[s.transform] = d.transform;

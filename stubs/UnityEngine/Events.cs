@@ -20,7 +20,6 @@ namespace UnityEngine.Events
         // Host side: a call wired in the inspector.
         public void AddPersistentListener(UnityAction call) => persistent.Add(call);
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (var c in persistent.Concat(calls).ToArray()) c(); }
         internal override UnityEventBase Copy() { var e = (UnityEvent)MemberwiseClone(); e.persistent = new List<UnityAction>(persistent); e.calls = new List<UnityAction>(calls); return e; }
@@ -31,7 +30,6 @@ namespace UnityEngine.Events
         List<UnityAction<T0>> persistent = new List<UnityAction<T0>>(), calls = new List<UnityAction<T0>>();
         public void AddPersistentListener(UnityAction<T0> call) => persistent.Add(call);
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 arg0) { foreach (var c in persistent.Concat(calls).ToArray()) c(arg0); }
         internal override UnityEventBase Copy() { var e = (UnityEvent<T0>)MemberwiseClone(); e.persistent = new List<UnityAction<T0>>(persistent); e.calls = new List<UnityAction<T0>>(calls); return e; }

@@ -8,7 +8,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; } = Engine.FrameTime;
         public static float time { get; internal set; }
         public static float fixedDeltaTime => 0.02f;
-        public static int frameCount => Engine.frameCount;
     }
 
     // A phone held upright.
@@ -20,11 +19,10 @@ namespace UnityEngine
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -37,7 +35,6 @@ namespace UnityEngine
 
         public static Touch[] touches => (Touch[])current.Clone();
         public static int touchCount => current.Length;
-        public static Touch GetTouch(int index) => current[index];
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
 
         // Host side: the touches and keys of the next frame (cleared at the end of it).

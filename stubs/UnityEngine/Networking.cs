@@ -67,7 +67,6 @@ namespace UnityEngine.Networking
 
     public static class NetworkServer
     {
-        public static bool active => NetworkManager.mode == NetworkManager.Mode.Host;
         public static void Spawn(GameObject obj) { }
     }
 
@@ -125,10 +124,7 @@ namespace UnityEngine.Networking
 
 namespace UnityEngine
 {
-    public struct NetworkPlayer
-    {
-        public string ipAddress => "127.0.0.1";
-    }
+    public struct NetworkPlayer { }
 
     public enum NetworkDisconnection { LostConnection = 1, Disconnected = 0 }
 

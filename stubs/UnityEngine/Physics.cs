@@ -9,10 +9,8 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public float mass = 1f;
-        public float drag;
         public Vector3 velocity;
         public bool useGravity = true;
-        public bool isKinematic;
         internal Vector3 pendingAcceleration, pendingVelocity;   // applied at the next physics step
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -55,20 +53,17 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public struct Ray
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
+        public Vector3 point;
         public float distance;
         public Collider collider { get; internal set; }
         public Rigidbody rigidbody => collider?.attachedRigidbody;
@@ -97,20 +92,14 @@ namespace UnityEngine
             return list;
         }
 
-        static bool Dynamic(Rigidbody rb) => rb != null && !rb.isKinematic;
-
         internal static void Step(float dt)
         {
             foreach (var c in Engine.components.ToArray())
             {
                 if (!(c is Rigidbody rb) || rb.destroyed || !rb.gameObject.activeInHierarchy) continue;
-                if (!rb.isKinematic)
-                {
-                    rb.velocity += rb.pendingAcceleration * dt + rb.pendingVelocity;
-                    if (rb.useGravity) rb.velocity += gravity * dt;
-                    if (rb.drag > 0) rb.velocity *= Math.Max(0f, 1f - rb.drag * dt);
-                    rb.transform.position += rb.velocity * dt;
-                }
+                rb.velocity += rb.pendingAcceleration * dt + rb.pendingVelocity;
+                if (rb.useGravity) rb.velocity += gravity * dt;
+                rb.transform.position += rb.velocity * dt;
                 rb.pendingAcceleration = rb.pendingVelocity = Vector3.zero;
             }
 
@@ -137,12 +126,11 @@ namespace UnityEngine
                         if (!was) { Notify(a, b, "OnTriggerEnter", b); Notify(b, a, "OnTriggerEnter", a); }
                         continue;
                     }
-                    Vector3 relative = ra.velocity - (rb != null ? rb.velocity : Vector3.zero);
                     Resolve(ra, rb, n, pen, !was);
                     if (!was)
                     {
-                        Notify(a, b, "OnCollisionEnter", new Collision { collider = b, relativeVelocity = relative });
-                        Notify(b, a, "OnCollisionEnter", new Collision { collider = a, relativeVelocity = -relative });
+                        Notify(a, b, "OnCollisionEnter", new Collision { collider = b });
+                        Notify(b, a, "OnCollisionEnter", new Collision { collider = a });
                     }
                 }
             }
@@ -160,8 +148,7 @@ namespace UnityEngine
         // Pushes dynamic bodies apart along n (from b to a); a new contact bounces, a lasting one rests.
         static void Resolve(Rigidbody ra, Rigidbody rb, Vector3 n, float pen, bool bounce)
         {
-            bool da = Dynamic(ra), db = Dynamic(rb);
-            if (!da && !db) return;
+            bool da = ra != null, db = rb != null;
             float share = da && db ? 0.5f : 1f;
             float k = bounce ? 1f + Restitution : 1f;
             if (da)
@@ -270,31 +257,28 @@ namespace UnityEngine
             foreach (var c in ActiveColliders())
             {
                 float t;
-                Vector3 normal;
-                if (c is SphereCollider s ? !RaySphere(s, origin, dir, out t, out normal) : !(c is BoxCollider b) || !RayBox(b, origin, dir, out t, out normal))
+                if (c is SphereCollider s ? !RaySphere(s, origin, dir, out t) : !(c is BoxCollider b) || !RayBox(b, origin, dir, out t))
                     continue;
                 if (t <= maxDistance)
-                    hits.Add(new RaycastHit { point = origin + dir * t, normal = normal, distance = t, collider = c });
+                    hits.Add(new RaycastHit { point = origin + dir * t, distance = t, collider = c });
             }
             hits.Sort((x, y) => x.distance.CompareTo(y.distance));
             return hits.ToArray();
         }
 
-        static bool RaySphere(SphereCollider s, Vector3 o, Vector3 d, out float t, out Vector3 normal)
+        static bool RaySphere(SphereCollider s, Vector3 o, Vector3 d, out float t)
         {
             Sphere(s, out var c, out float r);
             Vector3 m = o - c;
             float bq = Vector3.Dot(m, d), cq = Vector3.Dot(m, m) - r * r, disc = bq * bq - cq;
             t = -bq - (float)Math.Sqrt(Math.Max(0, disc));
-            normal = ((o + d * t) - c).normalized;
             return disc >= 0 && cq > 0 && t >= 0;
         }
 
-        static bool RayBox(BoxCollider b, Vector3 o, Vector3 d, out float t, out Vector3 normal)
+        static bool RayBox(BoxCollider b, Vector3 o, Vector3 d, out float t)
         {
             Box(b, out var c, out var h);
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-            normal = Vector3.zero;
             for (int k = 0; k < 3; k++)
             {
                 float ok = Get(o, k), dk = Get(d, k), lo = Get(c, k) - Get(h, k), hi = Get(c, k) + Get(h, k);
@@ -304,9 +288,8 @@ namespace UnityEngine
                     continue;
                 }
                 float t1 = (lo - ok) / dk, t2 = (hi - ok) / dk;
-                Vector3 n1 = Axis(k, -1);
-                if (t1 > t2) { (t1, t2) = (t2, t1); n1 = Axis(k, 1); }
-                if (t1 > tmin) { tmin = t1; normal = n1; }
+                if (t1 > t2) (t1, t2) = (t2, t1);
+                tmin = Math.Max(tmin, t1);
                 tmax = Math.Min(tmax, t2);
             }
             t = tmin;

@@ -16,10 +16,7 @@ namespace UnityEngine
         public Sprite(string name) { this.name = name; }
     }
 
-    public class Font : Object
-    {
-        public Font(string name) { this.name = name; }
-    }
+    public class Font : Object { }
 
     public class RenderTexture : Object { }
 
@@ -40,7 +37,6 @@ namespace UnityEngine
     {
         internal string state;
         public float normalizedTime { get; internal set; }
-        public float length => 1f;
         public bool IsName(string name) => state != null && state == name;
     }
 
@@ -88,7 +84,7 @@ namespace UnityEngine
 
     public class GUISkin
     {
-        public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle();
+        public GUIStyle label = new GUIStyle(), button = new GUIStyle();
     }
 
     // Nothing is drawn: labels, boxes and buttons record their text in GUI.drawn for the host, and

@@ -36,7 +36,6 @@ namespace UnityEngine
                     {
                         ".mat" => new Material(n),
                         ".ogg" => AudioClip.Create(n, 0, 2, 44100, false),
-                        ".ttf" => new Font(n),
                         _ => null,
                     };
                     if (o is null) continue;

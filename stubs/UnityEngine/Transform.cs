@@ -16,8 +16,6 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
 
         public Transform parent { get => parentValue; set => SetParent(value, true); }
-        public Transform root => parentValue is null ? this : parentValue.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
@@ -91,8 +89,6 @@ namespace UnityEngine
             Vector3 q = Quaternion.Inverse(localRotation) * (p - localPosition);
             return new Vector3(Div(q.x, localScale.x), Div(q.y, localScale.y), Div(q.z, localScale.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 

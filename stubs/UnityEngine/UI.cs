@@ -13,8 +13,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public Font font;
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
