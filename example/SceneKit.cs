@@ -93,6 +93,14 @@ public static class SceneKit
         return m;
     }
 
+    // A button that MoveBackAndForth slides in and out itself.
+    public static Button SlidingBtn(GameObject canvas, string name, string label)
+    {
+        var b = Btn(canvas, name, label);
+        Slide<MoveBackAndForth>(b.gameObject);
+        return b;
+    }
+
     public static GameObject Panel(string name, GameObject canvas, bool slides = true)
     {
         var g = Obj(name, canvas);

@@ -136,12 +136,8 @@ public static class Scenes
         var angleButton = Btn(rightSide, "button_angle", "ANGLE");
         var organizeButton = Btn(rightSide, "button_organize", "ORGANIZE");
         var corners = Obj("corners", ui);
-        var backButton = Panel("button_back", ui);
-        Add<Text>(backButton).text = "<";
-        var back = Add<Button>(backButton);
-        var openButton = Panel("button_open", ui);
-        Add<Text>(openButton).text = "OPEN";
-        var open = Add<Button>(openButton);
+        var back = SlidingBtn(ui, "button_back", "<");
+        var open = SlidingBtn(ui, "button_open", "OPEN");
 
         var bottomBar = Panel("bottom_bar", ui);
         var infoBar = Obj("info_bar", bottomBar);
@@ -153,12 +149,8 @@ public static class Scenes
         lockedIcon.gameObject.SetActive(false);
         var dropdownCustomize = Panel("dropdown_customize", ui);
         var dropdown = Add<Dropdown>(dropdownCustomize);
-        var left = Panel("button_left", ui);
-        Add<Text>(left).text = "<";
-        var leftButton = Add<Button>(left);
-        var right = Panel("button_right", ui);
-        Add<Text>(right).text = ">";
-        var rightButton = Add<Button>(right);
+        var leftButton = SlidingBtn(ui, "button_left", "<");
+        var rightButton = SlidingBtn(ui, "button_right", ">");
 
         // Level select during a trick game: side panels that TrickUI slides in.
         var levelsLeft = Panel("levels_left", ui);
@@ -297,9 +289,9 @@ public static class Scenes
         menu.onlineCanvas = bOnline; menu.onlineCreateMatchCanvas = bCreate; menu.rulesPracticeCanvas = bPractice;
         menu.menuCanvas = bMenu; menu.rulesLocalMatch = bLocal; menu.onlineListMatchesCanvas = bList;
         menu.onlineWaitOpponentCanvas = bWait; menu.credtisCanvas = bCredits; menu.popup = popupWindow;
-        menu.mainMenuCanvas = bMain; menu.backButton = backButton;
+        menu.mainMenuCanvas = bMain; menu.backButton = back.gameObject;
         menu.ball = roomBall; menu.rightSide = rightSide; menu.topBar = topBar; menu.leftSide = leftSide;
-        menu.openButton = openButton; menu.bottomBarCustomize = bottomBar; menu.cam = cam;
+        menu.openButton = open.gameObject; menu.bottomBarCustomize = bottomBar; menu.cam = cam;
 
         var cpc = Add<CameraPositionController>(rig);
         cpc.changeAnglePosition = anglePos; cpc.throwPosition = throwPos; cpc.defencePosition = defencePos;
@@ -324,7 +316,7 @@ public static class Scenes
         customize.walls = walls; customize.floor = floor; customize.cup = cupPrefab;
         customize.lockedIcon = lockedIcon.gameObject; customize.ballCustomizationPosition = ballCustomizePos;
         customize.dropDownObject = dropdownCustomize; customize.bottomBar = bottomBar;
-        customize.buttonLeft = left; customize.buttonRight = right; customize.cam = cam;
+        customize.buttonLeft = leftButton.gameObject; customize.buttonRight = rightButton.gameObject; customize.cam = cam;
         customize.objectNames = new[] { "TABLE", "BALL", "FLOOR", "WALL", "CUPS", "MUSIC" };
 
         var dropdownMenu = Add<DropdownMenu>(rig);
