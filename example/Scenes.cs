@@ -244,15 +244,24 @@ public static class Scenes
         // Trick level select: always on, behind the other boards (shown when Menu hides them all).
         var bLevels = Board("board_levels", "TRICK SHOTS");
 
-        // The trick level (TrickGame.scenes[0]): child 0 is the level root, off until started, and
-        // its child 0 is where the camera goes.
+        // The trick levels (TrickGame.scenes), on one table: child 0 is the level root, off until
+        // started, and its child 0 is where the camera goes.
         var trickScene = Obj("trick_scene1", null, -5, 0, 0);
         var level = Obj("level", trickScene);
         Obj("camera_anchor", level, 0, 0.75f, -1.8f, 20);
-        Solid("trick_table", level, 0, 0, 0, 1.2f, 0.1f, 2.6f, -0.05f);
+        Solid("trick_table", trickScene, 0, 0, 0, 1.2f, 0.1f, 2.6f, -0.05f);
         Cup("opponent_cup", level, 0, 0, 0.9f);
         var vase = Solid("Vase", level, 0, 0, 0.35f, 0.08f, 0.25f, 0.08f, 0.125f);
-        var trickHud = WorldCanvas("trick_hud", level, 0, 0.6f, -1.2f);
+        var trickScene2 = Obj("trick_scene2", null, -5, 0, 0);
+        var level2 = Obj("level", trickScene2);
+        Obj("camera_anchor", level2, 0, 0.75f, -1.5f, 20);
+        Cup("opponent_cup", level2, 0, 0, 1.2f);
+        var score2 = Add<TrickGameScore>(level2);
+        score2.numberOfThrows = 3;
+        score2.rewardCaps = 80;
+        score2.streak = 2;
+        level2.SetActive(false);
+        var trickHud = WorldCanvas("trick_hud", trickScene, 0, 0.6f, -1.2f);
         Label(trickHud, "text_title", "THROWS LEFT");
         var textThrowsLeft = Label(trickHud, "text_throws_left", "");
         var home = Btn(trickHud, "button_home", "HOME");
@@ -264,7 +273,7 @@ public static class Scenes
         score.objectToAvoid = vase;
         score.throws = 2;
         level.SetActive(false);
-        var trickAnglePos = Obj("trick_change_angle", trickScene, -1f, 0.7f, -1.3f, 0, 90);
+        var trickAnglePos = Obj("trick_change_angle", trickScene, 0, 1.6f, -1.4f, 50);
         var trickArrow = Obj("trick_angle_arrow", trickScene, 0, 0.7f, -1.3f);
         Add<MeshRenderer>(trickArrow);
 
@@ -350,7 +359,7 @@ public static class Scenes
 
         var trickGame = Add<TrickGame>(rig);
         trickGame.ChangeAnglePosition = trickAnglePos; trickGame.changeAngleArrow = trickArrow;
-        trickGame.ChangeAngleText = angleText; trickGame.cam = rig; trickGame.scenes = new[] { trickScene };
+        trickGame.ChangeAngleText = angleText; trickGame.cam = rig; trickGame.scenes = new[] { trickScene, trickScene2 };
         trickGame.touch = touch; trickGame.menu = menu;
         var trickUI = Add<TrickUI>(rig);
         trickUI.throws = textThrowsLeft.gameObject; trickUI.UILeft = levelsLeft; trickUI.UIRight = levelsRight; trickUI.reward = textReward;
@@ -419,8 +428,10 @@ public static class Scenes
         settings.name2 = Field(bLocal, "input_player2", settings.OnInput2Edit);
         settings.sliderNumberOfThrows = Sldr(bLocal, "slider_local_throws", "THROWS", 2, settings.OnNumberOfThrowsValueVhange);
         settings.textNumberOfThrows = settings.sliderNumberOfThrows.transform.Find("header/value").GetComponent<Text>();
-        settings.sliderNumberOfCups = Sldr(bLocal, "slider_local_cups", "CUPS", LocalMatch.Rules.cups);
+        // The cups slider holds the row count minus one (2: 6 cups), as the AI board's does.
+        settings.sliderNumberOfCups = Sldr(bLocal, "slider_local_cups", "CUPS", 2, settings.OnNumberOfCupsValueChange);
         settings.textNumberOfCups = settings.sliderNumberOfCups.transform.Find("header/value").GetComponent<Text>();
+        settings.textNumberOfCups.text = LocalMatch.Rules.cups.ToString();
         Btn(bLocal, "button_play_local", "PLAY", localMatch.PlayButtonTap);
         Btn(bLocal, "button_previous", "BACK", menu.PlayPrevious);
         Btn(bPractice, "button_play_practice", "PLAY", practice.PlayButtonTap);
@@ -447,6 +458,9 @@ public static class Scenes
         Btn(bCredits, "button_previous", "BACK", menu.BackToSetings);
         Btn(bLevels, "button_level1", "LEVEL 1", () => trickGame.StartScene(0));
         Btn(levelsRight, "button_level1", "LEVEL 1", () => trickGame.StartScene(0),
+            levelsLeft.GetComponent<MoveBackAndForth>().Hide, levelsRight.GetComponent<MoveBackAndForth>().Hide);
+        Btn(bLevels, "button_level2", "LEVEL 2", () => trickGame.StartScene(1));
+        Btn(levelsRight, "button_level2", "LEVEL 2", () => trickGame.StartScene(1),
             levelsLeft.GetComponent<MoveBackAndForth>().Hide, levelsRight.GetComponent<MoveBackAndForth>().Hide);
         Btn(bLevels, "button_previous", "BACK", menu.BackToSetings);
     }

@@ -53,8 +53,8 @@ public class Ball : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
         // Player 1 throws at the opponent cups, the other side at the own cups, as Cups.BallInCup
-        // counts them.
-        if (isScored || other.name != (isPlayer1Turn ? "opponent_cup" : "own_cup"))
+        // counts them. In a trick level only the player's own throws count.
+        if (isScored || other.name != (isPlayer1Turn ? "opponent_cup" : "own_cup") || (TrickGame.isTrickGame && isAIThrow))
         {
             return;
         }
@@ -67,9 +67,10 @@ public class Ball : MonoBehaviour
         {
             rig.GetComponent<TrickScorePopup>().Score();
         }
-        else if (!Menu.isInMenu)
+        else if (AIMatch.isAIMatch || LocalMatch.isLocalMatch || Practice.isPractice || OnlineGame.isOnlineGame)
         {
-            // Same delay as the bounce rule's extra cups in Cups.DestroyRandomCup.
+            // Only in a match, so the room's cups stay. Same delay as the bounce rule's extra cups
+            // in Cups.DestroyRandomCup.
             Destroy(other.gameObject, 0.7f);
             // A hit cup catches no second ball while it goes.
             other.enabled = false;

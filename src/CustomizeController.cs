@@ -168,6 +168,7 @@ public class CustomizeController : MonoBehaviour
             }
             else
             {
+                savedIndex = index;
                 Data.SaveObject(folder + " index", index, "dat");
                 isLocked = false;
                 return true;
@@ -201,6 +202,7 @@ public class CustomizeController : MonoBehaviour
             }
             else
             {
+                savedIndex = index;
                 Data.SaveObject(folder + " index", index, "dat");
                 isLocked = false;
                 return true;

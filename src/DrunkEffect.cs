@@ -32,7 +32,19 @@ public partial class DrunkEffect : MonoBehaviour
     {
         if (isDrunkModeOn)
         {
-            MoveCamera();
+            float moved = Vector3.Distance(transform.position, pos);
+            if (!CameraPositionController.isEnabled)
+            {
+                MoveCamera();
+            }
+            // A new view turns CameraPositionController back on: the sway waits until it has
+            // brought the camera there (moving, then nearly still), then sways around that view.
+            else if (moved > 0 && moved < 0.0005f)
+            {
+                origo = transform.position;
+                CameraPositionController.isEnabled = false;
+            }
+            pos = transform.position;
         }
     }
 
@@ -86,8 +98,8 @@ public partial class DrunkEffect : MonoBehaviour
 
     void DrunkModeOn()
     {
-        // origo is the centre the camera drifts around; it is captured only when the mode turns
-        // on, so later drift targets are offsets from this spot.
+        // origo is the centre the camera drifts around; it is captured when the mode turns on and
+        // again when the camera reaches a new view (Update).
         origo = transform.position;
         player1drunkness = 0.0f;
         player2drunkness = 0.0f;

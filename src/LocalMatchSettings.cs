@@ -34,6 +34,14 @@ public class LocalMatchSettings : MonoBehaviour
     }
 
 
+    public void OnNumberOfCupsValueChange()
+    {
+        // As the AI board's cups slider: the row count minus one, n rows giving n(n+1)/2 cups.
+        int rows = Mathf.FloorToInt(sliderNumberOfCups.value) + 1;
+        LocalMatch.Rules.cups = rows * (rows + 1) / 2;
+        textNumberOfCups.text = LocalMatch.Rules.cups.ToString();
+    }
+
     public void OnInput1Edit()
     {
         PlayerPrefs.SetString("PLAYER1", name1.text);

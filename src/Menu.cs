@@ -280,6 +280,12 @@ public partial class Menu : MonoBehaviour
     /// </summary>
     public void QuitGame()
     {
+        // A trick level is left as its HOME button leaves it.
+        if (TrickGame.isTrickGame)
+        {
+            GetComponent<TrickUI>().QuitGame();
+            return;
+        }
         HideAllCanvasesOnBlackbloard();
         menuCanvas.SetActive(true);
         //Restart three cup
@@ -303,6 +309,11 @@ public partial class Menu : MonoBehaviour
             {
                 this.GetComponent<CameraPositionController>().ChangeTurn();
             }
+        }
+        // Leaving the waiting board stops the host, as its CANCEL does.
+        else if (OnlineGameManager.instance != null)
+        {
+            OnlineGameManager.instance.Disconnect();
         }
 
         if (LocalMatch.isLocalMatch == true)

@@ -59,6 +59,7 @@ public class OnlineGame : MonoBehaviour
             if (player1ThrowCount >= rules.throws)
             {
                 Touch.DisableTouch();
+                GetComponent<Menu>().DisableChangeAngleButton();
                 if (t.IsTime(2f))
                 {
                     ChangeTurn();
@@ -123,12 +124,14 @@ public class OnlineGame : MonoBehaviour
             PopupText.instance.ShowText("Your turn!", Color.white, 1.2f, true);
             GetComponent<CameraPositionController>().CameraModeToThrow();
             Touch.TouchModeToThrow();
+            GetComponent<Menu>().EnableChangeAngleButton();
         }
         else
         {
             PopupText.instance.ShowText("Opponent's turn!", Color.white, 1.2f, true);
             GetComponent<CameraPositionController>().CameraModeToDefence();
             GetComponent<Touch>().TouchModeToBlock();
+            GetComponent<Menu>().DisableChangeAngleButton();
         }
     }
 

@@ -17,7 +17,9 @@ public class TrickUI : MonoBehaviour {
 	}
 
 	public void HomeButtonPress() {
-		GetComponent<Popup> ().OpenPopup ("Do you want to quit trick game?", QuitGame, null, false);
+		// NO gives the level back its touch as it was before the popup turned it off.
+		bool wasEnabled = Touch.isEnabled;
+		GetComponent<Popup> ().OpenPopup ("Do you want to quit trick game?", QuitGame, () => Touch.isEnabled = wasEnabled, false);
 	}
 
 	public void QuitGame() {

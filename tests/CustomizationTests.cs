@@ -31,5 +31,9 @@ public class CustomizationTests : GameTest
         o = Play("back", "wait 2", "tap table", "wait 1", "show");
         Assert.Contains("cups 03Chrome_epic", o);
         Assert.Contains("text_caps: 150", o);
+
+        // Stepping onto an owned look chooses it; a locked one after it reverts to that look.
+        o = Play("click button_right", "click button_right", "back", "wait 2", "tap table", "wait 1", "show");
+        Assert.Contains("cups 00Red_common", o);
     }
 }

@@ -17,8 +17,8 @@ public class LocalMatchTests : GameTest
     [Fact]
     public void TwoPlayersTakeTurnsFromTheirEndsUntilOneClearsTheOthersCups()
     {
-        LocalMatch.Rules.cups = 1;
-        string o = StartMatch("type input_player1 Anna", "type input_player2 Ben", "slide slider_local_throws 3");
+        string o = StartMatch("type input_player1 Anna", "type input_player2 Ben", "slide slider_local_throws 3", "slide slider_local_cups 0");
+        Assert.Contains("table: 1 own cups, 1 opponent cups", o);
         Assert.Contains("text_mode: LOCAL MATCH", o);
         Assert.Contains("text_player_name: ANNA'S TURN", o);
         Assert.Contains("text_throws: 3", o);
@@ -83,6 +83,10 @@ public class LocalMatchTests : GameTest
         Touch.throwCount = 2;
         Play("wait 2.5");
         Assert.False(LocalMatch.isPlayerOneTurn);
+        // The drunk sway lets the view reach player 2's end and sways around it.
+        Play("wait 3");
+        Transform rig = Camera.main.transform.parent;
+        Assert.InRange(Vector3.Distance(rig.position, rig.GetComponent<CameraPositionController>().throwPosition.transform.position), 0, 0.05f);
 
         Assert.Contains("view: menu", Play("back", "wait 2", "show"));
         Assert.True(LocalMatch.isPlayerOneTurn);

@@ -15,6 +15,7 @@ public class OnlineMatchTests : GameTest
         Assert.Contains("table: 3 own cups, 3 opponent cups", o);
         Assert.Contains("view: defence (far end)", o);
         Assert.Contains("text_player_name: OPPONENT'S TURN", o);
+        Assert.Contains("[button_angle] ANGLE (off)", o);
         Assert.Equal(2, OnlineGame.rules.throws);
         Assert.False(OnlineGame.isPlayer1);
 
@@ -27,6 +28,7 @@ public class OnlineMatchTests : GameTest
         Assert.Contains("text_player_name: YOUR TURN", o);
         Assert.Contains("view: throw (far end)", o);
         Assert.Contains("text_throws: 2", o);
+        Assert.DoesNotContain("ANGLE (off)", o);
 
         // This device's throws are relayed (CmdThrow -> RpcThrow) and counted.
         o = Play("throw 540 100 540 1100", "show");
@@ -44,7 +46,7 @@ public class OnlineMatchTests : GameTest
     }
 
     [Fact]
-    public void CreatingAMatchShowsTheWaitingBoard()
+    public void CreatingAMatchShowsTheWaitingBoardAndBackThereStopsTheHost()
     {
         Game.Boot();
         string o = Play("wait 2", "tap ball", "click button_online", "click button_create_match", "click button_create", "show");
@@ -52,5 +54,10 @@ public class OnlineMatchTests : GameTest
         Assert.Contains("boards: board_online_wait", o);
         Assert.True(NetworkManager.singleton.isNetworkActive);
         Assert.False(OnlineGame.isOnlineGame);
+
+        Play("back", "wait 2");
+        Assert.False(NetworkManager.singleton.isNetworkActive);
+        o = Play("tap ball", "click button_online", "click button_find_match", "click button_join", "wait 1", "show");
+        Assert.Contains("text_mode: ONLINE MATCH", o);
     }
 }

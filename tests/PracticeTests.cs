@@ -26,8 +26,10 @@ public class PracticeTests : GameTest
         Assert.Contains("table: 1 own cups, 1 opponent cups", o);
         Assert.Contains("text_throws: 0", o);
 
-        o = Play("back", "wait 1", "show");
+        // The room's AI throws again, but the room's cups stay.
+        o = Play("back", "wait 15", "show");
         Assert.DoesNotContain("text_record", o);
+        Assert.Contains("table: 10 own cups, 10 opponent cups", o);
         Assert.False(Practice.isPractice);
     }
 

@@ -60,19 +60,46 @@ public class TrickLevelTests : GameTest
     }
 
     [Fact]
-    public void AStreakLevelCompletesOnlyOnItsStreakOfConsecutiveScores()
+    public void LevelTwoFromLevelSelectCompletesOnlyOnItsStreakOfConsecutiveScores()
     {
         StartLevel1();
-        TrickGame.instance.scenes[0].GetComponentInChildren<TrickGameScore>().streak = 2;
+        string o = Play(Score, "wait 3", "click button_level_select", "click button_yes", "wait 3", "click button_level2", "wait 2", "show");
+        Assert.Contains("text_throws_left: 3", o);
+        Assert.False(TrickGame.instance.scenes[0].transform.GetChild(0).gameObject.activeSelf);
 
         // Throws 1 and 3 score, 2 misses; the level's cup stays for the next throw.
-        string o = Play(Score, "wait 1", Miss, "wait 1", Score, "wait 1", "show");
+        o = Play(Score, "wait 1", Miss, "wait 1", Score, "wait 1", "show");
         Assert.Equal(1, TrickGameScore.currentStreak);
         Assert.DoesNotContain("LEVEL COMPLETE!", o);
 
-        o = Play(Score, "wait 1", "show");
+        o = Play("wait 3", "click button_try_again", "click button_yes", "wait 2", Score, "wait 1", Score, "wait 1", "show");
         Assert.Equal(2, TrickGameScore.currentStreak);
         Assert.Contains("Score 2 cups in a row! [green]", o);
+        Assert.Contains("text_reward: +80", o);
+    }
+
+    [Fact]
+    public void HomeThenNoGivesTheThrowsBackAndTheAngleViewEasesBackToTheLevel()
+    {
+        StartLevel1();
+        Assert.Contains("text_throws_left: 4", Play("click button_home", "click button_no", Miss, "show"));
+
+        Assert.Contains("view: trick_change_angle", Play("click button_trick_angle", "wait 2", "show"));
+        Assert.Contains("view: camera_anchor", Play("click button_trick_angle", "wait 3", "show"));
+    }
+
+    [Fact]
+    public void TheBackKeyLeavesALevelAsHomeDoesAndTheRoomsAIScoresNothingInIt()
+    {
+        StartLevel1();
+        // The room's AI throwing while a level is on.
+        AI.isAITurn = true;
+        Assert.DoesNotContain("LEVEL COMPLETE!", Play("wait 8", "show"));
+
+        string o = Play("back", "wait 10", "show");
+        Assert.Contains("view: menu", o);
+        Assert.Contains("text_caps: 300", o);
+        Assert.False(TrickGame.isTrickGame);
     }
 
     [Fact]
