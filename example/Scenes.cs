@@ -456,12 +456,13 @@ public static class Scenes
         Btn(bAdvanced, "button_reset_all", "RESET ALL DATA", menu.ResetAll);
         Btn(bAdvanced, "button_previous", "BACK", menu.SettingsPreviousTap);
         Btn(bCredits, "button_previous", "BACK", menu.BackToSetings);
-        Btn(bLevels, "button_level1", "LEVEL 1", () => trickGame.StartScene(0));
-        Btn(levelsRight, "button_level1", "LEVEL 1", () => trickGame.StartScene(0),
-            levelsLeft.GetComponent<MoveBackAndForth>().Hide, levelsRight.GetComponent<MoveBackAndForth>().Hide);
-        Btn(bLevels, "button_level2", "LEVEL 2", () => trickGame.StartScene(1));
-        Btn(levelsRight, "button_level2", "LEVEL 2", () => trickGame.StartScene(1),
-            levelsLeft.GetComponent<MoveBackAndForth>().Hide, levelsRight.GetComponent<MoveBackAndForth>().Hide);
+        // Each level's button on the level select and on the side panel, which it slides out.
+        foreach (int id in new[] { 0, 1 })
+        {
+            Btn(bLevels, "button_level" + (id + 1), "LEVEL " + (id + 1), () => trickGame.StartScene(id));
+            Btn(levelsRight, "button_level" + (id + 1), "LEVEL " + (id + 1), () => trickGame.StartScene(id),
+                levelsLeft.GetComponent<MoveBackAndForth>().Hide, levelsRight.GetComponent<MoveBackAndForth>().Hide);
+        }
         Btn(bLevels, "button_previous", "BACK", menu.BackToSetings);
     }
 }
