@@ -273,7 +273,7 @@ public static class Scenes
         score.objectToAvoid = vase;
         score.throws = 2;
         level.SetActive(false);
-        var trickAnglePos = Obj("trick_change_angle", trickScene, 0, 1.6f, -1.4f, 50);
+        var trickAnglePos = Obj("trick_change_angle", trickScene, -1f, 0.7f, -1.3f, 20, 90);
         var trickArrow = Obj("trick_angle_arrow", trickScene, 0, 0.7f, -1.3f);
         Add<MeshRenderer>(trickArrow);
 

@@ -36,10 +36,13 @@ public class TrickGameScore : MonoBehaviour {
 	/// </summary>
 	public int minAngle = -1;
 	public int maxAngle = -1;
-	void Start () {
+	void OnEnable () {
 		stars = 1;
 		reward = rewardCaps;
 		TrickPopup.throwCount = numberOfThrows;
+	}
+
+	void Start () {
 		if (objectToAvoid != null) {
 			objectToAvoid.AddComponent<CollsioinDetection> ().Avoid ();
 		}

@@ -72,7 +72,10 @@ public class TrickLevelTests : GameTest
         Assert.Equal(1, TrickGameScore.currentStreak);
         Assert.DoesNotContain("LEVEL COMPLETE!", o);
 
-        o = Play("wait 3", "click button_try_again", "click button_yes", "wait 2", Score, "wait 1", Score, "wait 1", "show");
+        // Level 1 again, then level 2 again: each with its own throws and reward.
+        Assert.Contains("text_throws_left: 5", Play("wait 3", "click button_level_select", "click button_yes", "wait 3", "click button_level1", "wait 2", "show"));
+        Assert.Contains("text_reward: +50", Play(Score, "wait 4", "show"));
+        o = Play("click button_level_select", "click button_yes", "wait 3", "click button_level2", "wait 2", Score, "wait 1", Score, "wait 1", "show");
         Assert.Equal(2, TrickGameScore.currentStreak);
         Assert.Contains("Score 2 cups in a row! [green]", o);
         Assert.Contains("text_reward: +80", o);
@@ -84,7 +87,9 @@ public class TrickLevelTests : GameTest
         StartLevel1();
         Assert.Contains("text_throws_left: 4", Play("click button_home", "click button_no", Miss, "show"));
 
-        Assert.Contains("view: trick_change_angle", Play("click button_trick_angle", "wait 2", "show"));
+        string o = Play("click button_trick_angle", "wait 2", "throw 300 500 300 900", "show");
+        Assert.Contains("view: trick_change_angle", o);
+        Assert.Contains("text_angle: 7°", o);
         Assert.Contains("view: camera_anchor", Play("click button_trick_angle", "wait 3", "show"));
     }
 
