@@ -14,7 +14,7 @@ public partial class CircleMovement : MonoBehaviour
     {
         c = Center.transform.position;
         // Orbit radius is fixed here as the starting distance from Center.
-        rLenght = (p-c).magnitude;
+        rLenght = (this.transform.position-c).magnitude;
     }
 
     // Update is called once per frame
@@ -34,7 +34,7 @@ public partial class CircleMovement : MonoBehaviour
         //calc n
         n = n.normalized*speed;
 
-        //calc p=p+n
-        this.transform.position = p + n;
+        //calc p=c+r+n
+        this.transform.position = c + r + n;
     }
 }

@@ -74,7 +74,9 @@ public class Cups : MonoBehaviour {
                 } else {
                     DestroyRandomCup(true, AIMatch.Rules.bounceThrow);
                     ownCupCount -= AIMatch.Rules.bounceThrow;
-                    this.GetComponent<DrunkEffect>().Drink1();
+                    for (int i = 0; i < AIMatch.Rules.bounceThrow; i++) {
+                        this.GetComponent<DrunkEffect>().Drink1();
+                    }
                 }
             }
         } else if (Practice.isPractice) {

@@ -81,7 +81,7 @@ public class Currency : MonoBehaviour{
         money.Play();
         money.volume = AudioSettings.effectVolume;
         // newAmount is the target; caps.amount catches up gradually, so the save below stores the
-        // old value until the animation finishes and saves again.
+        // target, and a scene loaded before the animation ends still finds it.
         newAmount += amount;
         GameObject addedMoney = Instantiate(addMoney, canvas.transform);
         if (amount < 0) {
@@ -90,11 +90,13 @@ public class Currency : MonoBehaviour{
         } else {
             addedMoney.GetComponent<Text>().text = "+" + amount;
         }
-        // The animation is played on the prefab reference, not on the instance just created.
-        addMoney.GetComponent<Animation>().Play();
+        addedMoney.GetComponent<Animation>().Play();
         amountToAdd = amount;
 
+        int shownAmount = caps.amount;
+        caps.amount = newAmount;
         Data.SaveObject("caps", caps, "dat");
+        caps.amount = shownAmount;
 
         UpdateMoneyAmountUI();
     }

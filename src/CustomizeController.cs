@@ -109,7 +109,7 @@ public class CustomizeController : MonoBehaviour
             // This guards against a saved index left over from a larger asset set. With no assets
             // at all, file[0] below still throws.
             if (index >= file.Length)
-                index = 0;
+                index = savedIndex = 0;
 
             if (file[index].GetType() == typeof(Material))
             {
@@ -290,8 +290,8 @@ public class CustomizeController : MonoBehaviour
         }
 
         /// <summary>
-        /// Reverts a locked preview to the last saved asset. The type is checked on the preview
-        /// asset but the saved asset is the one applied.
+        /// Reverts a locked preview to the last saved asset and selects it again. The type is
+        /// checked on the preview asset but the saved asset is the one applied.
         /// </summary>
         public void CheckLockedState()
         {
@@ -308,6 +308,7 @@ public class CustomizeController : MonoBehaviour
                     Camera.main.GetComponent<AudioSource>().clip = (AudioClip)(file[savedIndex]);
                     Camera.main.GetComponent<AudioSource>().Play();
                 }
+                index = savedIndex;
             }
             // The flag is cleared whether or not a revert happened.
             isLocked = false;

@@ -97,6 +97,7 @@ public class DailyQuest : MonoBehaviour {
         {
             // For example, at level 2 with the goal reached, the count is capped at 29.
             cupCount = (firstReward * count)-1 ;
+            PlayerPrefs.SetInt("quest_cups", cupCount);
             if(isNotified==false)
             {
                 isNotified = true;

@@ -23,11 +23,18 @@ public static class Data
     private static List<SavedInfo> si;
 
     /// <summary>
-    /// Loads the index once; if the file is missing the list starts empty.
+    /// Loads the index once; if the file is missing or unreadable the list starts empty.
     /// </summary>
     static Data()
     {
-        SavedInfo[] tmpArray = LoadObjectArray<SavedInfo>("SavedDataInfo", "dat");
+        SavedInfo[] tmpArray = null;
+        try
+        {
+            tmpArray = LoadObjectArray<SavedInfo>("SavedDataInfo", "dat");
+        }
+        catch (Exception)
+        {
+        }
         if (tmpArray == null)
         {
             si = new List<SavedInfo>();
@@ -43,7 +50,7 @@ public static class Data
         bool foundInfo = false;
         BinaryFormatter bf = new BinaryFormatter();
         // File.Create overwrites an existing file with the same tag and type.
-        FileStream file = File.Create(Application.persistentDataPath + "//" + tag + "." + fileType);
+        using FileStream file = File.Create(Application.persistentDataPath + "//" + tag + "." + fileType);
 
         SavedInfo siTmp = new SavedInfo();
         siTmp.filename = tag;
@@ -73,7 +80,7 @@ public static class Data
     {
         bool foundInfo = false;
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(Application.persistentDataPath + "//" + tag + "." + fileType);
+        using FileStream file = File.Create(Application.persistentDataPath + "//" + tag + "." + fileType);
 
         SavedInfo siTmp = new SavedInfo();
         siTmp.filename = tag;
@@ -104,7 +111,7 @@ public static class Data
         if (File.Exists(Application.persistentDataPath + "//" + tag + "." + fileType))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "//" + tag + "." + fileType, FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "//" + tag + "." + fileType, FileMode.Open);
             object save = null;
 
             save = bf.Deserialize(file);
@@ -125,7 +132,7 @@ public static class Data
 
             T[] save;
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "//" + tag + "." + fileType, FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "//" + tag + "." + fileType, FileMode.Open);
 
             // 'as' yields null if the file holds something other than a T[].
             save = bf.Deserialize(file) as T[];

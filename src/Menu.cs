@@ -250,6 +250,7 @@ public partial class Menu : MonoBehaviour
     {
         topBar.GetComponent<MoveBackAndForth>().Show();
         ShowOpenButton();
+        HideBall();
         this.GetComponent<LootBox>().SelectLootbox1();
     }
 

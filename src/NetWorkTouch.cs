@@ -121,15 +121,16 @@ public partial class NetWorkTouch : NetworkBehaviour
                 }
 
                 Vector3 angle1 = cam.transform.eulerAngles;
-                throwDirection = Quaternion.AngleAxis(angle1.y, Vector3.up) * throwDirection;
+                throwDirection = Quaternion.AngleAxis(angle1.y, Vector3.up) * new Vector3(throwDirection.x, 0.0f, throwDirection.y);
                 RaycastHit[] hits;
                 RaycastHit cup;
                 cup = default(RaycastHit);
                 // The ray is level and limited to 10 units. RaycastAll returns hits in no set
                 // order, so the first matching cup in the array wins, not necessarily the nearest.
-                hits = Physics.RaycastAll(originPosition, new Vector3(throwDirection.x, 0.0f, throwDirection.y), distance);
+                hits = Physics.RaycastAll(originPosition, throwDirection, distance);
                 bool isFound = false;
-                // With no hits at all, helpLine keeps its previous value.
+                // With no hits at all, helpLine is cleared.
+                helpLine = Vector3.zero;
                 if (hits.Length > 0)
                 {
                     // Player one aims at opponent_cup and the other side at own_cup, matched by
@@ -154,6 +155,8 @@ public partial class NetWorkTouch : NetworkBehaviour
                         helpLine = -ballPosition + cupGameObject.transform.position;
                         // Flattened so aim help only bends the horizontal direction.
                         helpLine = new Vector3(helpLine.x, 0, helpLine.z);
+                        // Turned into the view's frame, where the throw direction is built.
+                        helpLine = Quaternion.AngleAxis(-angle1.y, Vector3.up) * helpLine;
                                           
                     }
                     else
@@ -197,7 +200,7 @@ public partial class NetWorkTouch : NetworkBehaviour
 
                             isBallInHand = true;
                         }
-                        else if (touch.phase == TouchPhase.Ended)
+                        else if (touch.phase == TouchPhase.Ended && isBallInHand)
                         {
                             // Only a release of a ball still in hand counts as a throw.
                             if (isBallInHand) {
@@ -272,7 +275,7 @@ public partial class NetWorkTouch : NetworkBehaviour
                     // throw.
                     if (Input.touches[0].position.y > limit)
                     {
-                        if (Input.touches[0].phase == TouchPhase.Ended)
+                        if (Input.touches[0].phase == TouchPhase.Ended && isBallInHand)
                         {
                             isBallInHand = false;
                             Destroy(ball);

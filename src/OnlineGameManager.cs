@@ -51,14 +51,13 @@ public class OnlineGameManager : NetworkBehaviour{
 
 	[Command]
 	public void CmdCancelMatch(){
-		Network.CloseConnection (Network.connections [0],false);
-
 		RpcCancelMatch ();
 	}
 
+	// Every side, the host too, leaves the match by stopping its own network.
 	[ClientRpc]
 	public void RpcCancelMatch(){
-		Network.CloseConnection (Network.connections [0], false);
+		Disconnect ();
 	}
 
 	void StartOnlineGame(){
@@ -80,6 +79,7 @@ public class OnlineGameManager : NetworkBehaviour{
 		ball.transform.position = throwPos;
 		ball.GetComponent<Ball> ().isThrown = true;
 		ball.GetComponent<Rigidbody> ().AddForce (force);
+		NetworkServer.Spawn (ball);
 	}
 
 	[Command]

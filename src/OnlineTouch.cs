@@ -72,10 +72,11 @@ public partial class OnlineTouch : NetworkBehaviour {
 			} else {
 				dir = new Vector3 (-angleToUseInRayCast.normalized.x, forward.normalized.y, forward.normalized.z);
 			}
-			dir = Quaternion.AngleAxis (cam.transform.eulerAngles.y, Vector3.up) * dir;
-			RaycastHit[] hits = Physics.RaycastAll (startRay, new Vector3 (dir.x, 0, dir.y), range);
+			dir = Quaternion.AngleAxis (cam.transform.eulerAngles.y, Vector3.up) * new Vector3 (dir.x, 0, dir.y);
+			RaycastHit[] hits = Physics.RaycastAll (startRay, dir, range);
 			bool hasCup = false;
 
+			helpLine = Vector3.zero;
 			if (hits.Length > 0) {
 				// On player one's turn the target is "opponent_cup", otherwise "own_cup".
 				string cupSide = "opponent";
@@ -96,6 +97,8 @@ public partial class OnlineTouch : NetworkBehaviour {
 					// toward it.
 					helpLine = -pos + cup.transform.position;
 					helpLine = new Vector3 (helpLine.x, 0, helpLine.z);
+					// Turned into the view's frame, where the throw direction is built.
+					helpLine = Quaternion.AngleAxis (-cam.transform.eulerAngles.y, Vector3.up) * helpLine;
 
 				} else {
 					
@@ -128,7 +131,7 @@ public partial class OnlineTouch : NetworkBehaviour {
 							touchOrigin = touch.position;
 							isBallInHand = true;
 							
-						} else if (touch.phase == TouchPhase.Ended) {
+						} else if (touch.phase == TouchPhase.Ended && isBallInHand) {
 							Vector2 currPos = touch.position;
 							Vector3 angleToUseInRayCast = new Vector3 (currPos.x, currPos.y, 0) - touchOrigin;
 
@@ -197,7 +200,7 @@ public partial class OnlineTouch : NetworkBehaviour {
 				if (Input.touchCount > 0) {
 					// Releasing above limit discards the held ball.
 					if (Input.touches [0].position.y > limit) {
-						if(Input.touches[0].phase == TouchPhase.Ended){
+						if(Input.touches[0].phase == TouchPhase.Ended && isBallInHand){
 							isBallInHand = false;
 							Destroy (ball);
 						}

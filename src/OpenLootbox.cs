@@ -165,9 +165,9 @@ public class OpenLootbox : MonoBehaviour
         this.GetComponent<Menu>().HideOpenButton();
         lbi = LootBoxManager.lootboxes[index];
         Destroy(lootbox.GetComponent<LootboxShake>());
-        // Gives 1 to 100. Bands are cumulative: with commonChance 60 and rareChance 25, 1–59 is
+        // Gives 0 to 99. Bands are cumulative: with commonChance 60 and rareChance 25, 0–59 is
         // common and 60–84 is rare. A roll past every band keeps rar from the previous box.
-        int chance = Random.Range(1, 101);
+        int chance = Random.Range(0, 100);
         if (chance < lbi.commonChance)
         {
             rar = "common";
@@ -196,7 +196,7 @@ public class OpenLootbox : MonoBehaviour
             if (selected == null)
             {
                 isAllowedItem = false;
-                 chance = Random.Range(1, 101);
+                 chance = Random.Range(0, 100);
                 if (chance < lbi.commonChance)
                 {
                     rar = "common";

@@ -32,9 +32,9 @@ public static class Tools{
 		string time = string.Empty;
 		long total = seconds;
 		// Example: 3725 seconds gives hours 1, minutes 2 and seconds 5, shown as "01:02:05".
-		float hours = Mathf.Floor ((total / 3600f));
-		float minutes = Mathf.Floor ((total / 3600f - hours) * 60f);
-		float seconds_dbg = total - (hours * 3600) - (minutes * 60);
+		long hours = total / 3600;
+		long minutes = total % 3600 / 60;
+		long seconds_dbg = total % 60;
 		time = string.Format ("{0:00}:{1:00}:{2:00}", hours, minutes, seconds_dbg);
 		return time;
 	}

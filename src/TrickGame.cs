@@ -34,6 +34,7 @@ public class TrickGame : MonoBehaviour{
 		//To avoid any multiple instance of this in the game
 		if(instance != null){
 			Destroy(this);
+			return;
 		}
 		instance = this;
 		
@@ -64,7 +65,7 @@ public class TrickGame : MonoBehaviour{
 			cam.transform.rotation = Quaternion.Lerp(cam.transform.rotation, scenes[sceneId].transform.GetChild(0).GetChild(0).rotation, 0.07f);
 			
 			cam.transform.GetChild(0).localPosition = Vector3.Lerp(cam.transform.GetChild(0).localPosition, Vector3.zero, 0.07f);
-			cam.transform.GetChild(0).localEulerAngles = Vector3.Lerp(cam.transform.GetChild(0).localEulerAngles, Vector3.zero, 0.07f);
+			cam.transform.GetChild(0).localRotation = Quaternion.Lerp(cam.transform.GetChild(0).localRotation, Quaternion.identity, 0.07f);
 		}
 		
 		// In angle mode only the camera's child moves; leaving the mode eases it back to local

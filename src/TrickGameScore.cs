@@ -129,7 +129,8 @@ public class TrickGameScore : MonoBehaviour {
 		}
 
 		if (streak != 0) {
-			// wasStreakSucces latches, so a streak reached earlier still counts after it breaks.
+			// wasStreakSucces latches until Retry, so a streak reached earlier in the attempt still
+			// counts after it breaks.
 			if(currentStreak >= streak || wasStreakSucces){		
 				stars++;
 				order += "*";
@@ -178,6 +179,7 @@ public class TrickGameScore : MonoBehaviour {
 		isObjectAvoidSucces = true;
 		isObjectHitSucces = false;
 		wasLastSucces = false;
+		wasStreakSucces = false;
 		currentStreak = 0;
 		succesThrowId = -1;
 		numberOfCups = 0;

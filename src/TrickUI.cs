@@ -63,6 +63,7 @@ public class TrickUI : MonoBehaviour {
 		GetComponent<TrickPopup> ().popupWindow.SetActive (false);
 		GetComponent<TrickScorePopup> ().popupWindow.SetActive (false);
 		Camera.main.GetComponent<Animator> ().enabled = false;
+		Touch.throwCount = 0;
 		TrickGameScore.Retry ();
 	}
 

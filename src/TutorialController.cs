@@ -8,6 +8,7 @@ public class TutorialController : MonoBehaviour {
 	void Start () {
 		if (instance != null) {
 			Destroy (gameObject);
+			return;
 		}
 		instance = this;
 		// Stays hidden until ShowPopup activates it.

@@ -81,7 +81,7 @@ public class AIMatchTests : GameTest
         AI.isAITurn = false;
         aiBall.isThrown = aiBall.isBounce = true;
         aiBall.transform.position = Engine.AllObjects().First(g => g.name == "own_cup").transform.position + Vector3.up * 0.3f;
-        Play("wait 2");
+        Assert.Contains("drunk view: 0.03", Play("wait 2", "show"));
         Assert.Equal((3, 3), (Cups.ownCupCount, OnTable("own_cup")));
     }
 

@@ -35,5 +35,21 @@ public class CustomizationTests : GameTest
         // Stepping onto an owned look chooses it; a locked one after it reverts to that look.
         o = Play("click button_right", "click button_right", "back", "wait 2", "tap table", "wait 1", "show");
         Assert.Contains("cups 00Red_common", o);
+
+        // Another entry and back: the look and the selection are the saved ones, not the locked preview.
+        o = Play("click button_right", "pick dropdown_customize 0", "pick dropdown_customize 4", "show");
+        Assert.Contains("cups 00Red_common", o);
+        Assert.Contains("title: Red", o);
+        Assert.Contains("[Button] Owned (off)", o);
+    }
+
+    [Fact]
+    public void ASavedChoicePastTheLoadedLooksFallsBackToTheFirstAndALockedPreviewRevertsToIt()
+    {
+        Data.SaveObject("Cup Textures index", 9, "dat");
+        Game.Boot();
+        Play("wait 4", "tap table", "pick dropdown_customize 4", "click button_right");
+
+        Assert.Contains("cups 00Red_common", Play("back", "wait 2", "tap table", "wait 1", "show"));
     }
 }

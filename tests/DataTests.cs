@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -32,5 +35,28 @@ public class DataTests : GameTest
         Data.DeleteAllData();
 
         Assert.Null(Data.LoadObject("caps", "dat"));
+    }
+
+    [Fact]
+    public void AGameStartedOverAnUnreadableIndexStillLoadsAndSaves()
+    {
+        // A fresh process, so that Data reads its index at its first use, as on the device.
+        string folder = Path.Combine(Path.GetTempPath(), "cup-game-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "SavedDataInfo.dat"), "half written");
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + typeof(Game).Assembly.Location + "\"")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+        };
+        start.Environment["PERSISTENT_DATA_PATH"] = folder;
+        using Process game = Process.Start(start);
+        game.StandardInput.Write("wait 3\nclick button_free_caps\nclick button_yes\nwait 1\nshow\n");
+        game.StandardInput.Close();
+        string o = game.StandardOutput.ReadToEnd();
+        game.WaitForExit();
+
+        Assert.DoesNotContain("exception", o);
+        Assert.Contains("text_caps: 320", o);
     }
 }

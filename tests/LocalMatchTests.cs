@@ -77,6 +77,18 @@ public class LocalMatchTests : GameTest
     }
 
     [Fact]
+    public void TheAimHelpOfPlayerTwoLooksDownTheTableFromTheirEnd()
+    {
+        StartMatch("slide slider_local_throws 1");
+        // Player 1's throw to the right, which the aim help bends onto a cup.
+        Play("throw 540 100 600 1100", "wait 3");
+        Assert.Equal(5, Cups.opponentCupCount);
+        // Player 2's straight throw scores as player 1's does.
+        Play("throw 540 100 540 1100", "wait 3");
+        Assert.Equal(5, Cups.ownCupCount);
+    }
+
+    [Fact]
     public void LeavingOnTheSecondPlayersTurnGivesTheViewAndTheTurnBackToPlayerOne()
     {
         StartMatch();

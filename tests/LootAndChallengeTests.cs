@@ -68,7 +68,7 @@ public class LootAndChallengeTests : GameTest
             do
             {
                 UnityEngine.Random.InitState(++seed);
-            } while (UnityEngine.Random.Range(1, 101) != roll);
+            } while (UnityEngine.Random.Range(0, 100) != roll);
             UnityEngine.Random.InitState(seed);
             Boxes.OpenButtonTap();
 

@@ -24,6 +24,7 @@ public class LootBoxTests : GameTest
 
         Assert.True(LootBoxManager.IsReadyByPosition(0));
         Assert.False(LootBoxManager.isOpening);
+        Assert.Equal("01:02:00", Tools.SecondsToTime(3720));
     }
 
     [Fact]

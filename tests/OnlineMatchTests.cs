@@ -30,10 +30,12 @@ public class OnlineMatchTests : GameTest
         Assert.Contains("text_throws: 2", o);
         Assert.DoesNotContain("ANGLE (off)", o);
 
-        // This device's throws are relayed (CmdThrow -> RpcThrow) and counted.
-        o = Play("throw 540 100 540 1100", "show");
+        // This device's throws are relayed (CmdThrow -> RpcThrow) and counted. A swipe from above
+        // the throw area throws nothing, and a tap there leaves the ball in flight.
+        o = Play("throw 540 1500 540 100", "throw 540 100 540 1100", "throw 540 1500 540 1500", "wait 2", "show");
         Assert.Equal(1, OnlineGame.player1ThrowCount);
         Assert.Contains("text_throws: 1", o);
+        Assert.Contains("table: 2 own cups, 3 opponent cups", o);
         o = Play("throw 540 300 540 1100", "wait 3", "show");
         Assert.Contains("text_player_name: OPPONENT'S TURN", o);
         Assert.Contains("view: defence (far end)", o);
@@ -59,5 +61,10 @@ public class OnlineMatchTests : GameTest
         Assert.False(NetworkManager.singleton.isNetworkActive);
         o = Play("tap ball", "click button_online", "click button_find_match", "click button_join", "wait 1", "show");
         Assert.Contains("text_mode: ONLINE MATCH", o);
+
+        // Cancelling the match stops the network on every side.
+        OnlineGameManager.instance.CmdCancelMatch();
+        Play("wait 1");
+        Assert.False(NetworkManager.singleton.isNetworkActive);
     }
 }

@@ -50,7 +50,10 @@ public class SettingsAndAdsTests : GameTest
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("MUSIC_VOLUME"));
         Assert.Single(LootBoxManager.lootboxes);
 
+        MusicController music = MusicController.instance;
         o = Play("click button_reset_all", "click button_yes", "wait 4", "show");
+        Assert.True(music);
+        Assert.Same(music, MusicController.instance);
         Assert.Contains("scene: Loading Screen", o);
         Assert.DoesNotContain("Lootbox1", o);
         Assert.Contains("text_caps: 300", o);
@@ -70,12 +73,18 @@ public class SettingsAndAdsTests : GameTest
         o = Play("click button_yes", "wait 1", "show");
         Assert.Contains("(an ad is shown)", o);
         Assert.Contains("text_caps: 320", o);
+        Assert.Contains("AddedMoney(Clone): +20", o);
 
         Advertisement.result = ShowResult.Skipped;
         o = Play("click button_free_caps", "click button_yes", "wait 1", "show");
         Assert.Contains("(an ad is shown)", o);
         Assert.Contains("text_caps: 320", o);
         Assert.Equal(320, ((Currency.Caps)Data.LoadObject("caps", "dat")).amount);
+
+        // A trick level's reward is kept when HOME reloads the scene before it is counted up.
+        o = Play("tap Chalkboard", "click button_trick", "click button_level1", "wait 1", "throw 540 100 540 1100", "wait 0.5",
+            "click button_home", "click button_yes", "wait 2", "show");
+        Assert.Contains("text_caps: 370", o);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class TrickLevelTests : GameTest
@@ -65,6 +66,7 @@ public class TrickLevelTests : GameTest
         StartLevel1();
         string o = Play(Score, "wait 3", "click button_level_select", "click button_yes", "wait 3", "click button_level2", "wait 2", "show");
         Assert.Contains("text_throws_left: 3", o);
+        Assert.Equal(1, TrickGame.currentThrows);
         Assert.False(TrickGame.instance.scenes[0].transform.GetChild(0).gameObject.activeSelf);
 
         // Throws 1 and 3 score, 2 misses; the level's cup stays for the next throw.
@@ -90,7 +92,11 @@ public class TrickLevelTests : GameTest
         string o = Play("click button_trick_angle", "wait 2", "throw 300 500 300 900", "show");
         Assert.Contains("view: trick_change_angle", o);
         Assert.Contains("text_angle: 7°", o);
-        Assert.Contains("view: camera_anchor", Play("click button_trick_angle", "wait 3", "show"));
+        Play("click button_trick_angle");
+        // The camera turns back the short way: it never rolls further than it was.
+        float roll = Camera.main.transform.eulerAngles.z;
+        Assert.True(roll < 25 || roll > 335, "roll " + roll);
+        Assert.Contains("view: camera_anchor", Play("wait 3", "show"));
     }
 
     [Fact]

@@ -34,7 +34,7 @@ public class TrickRulesTests : GameTest
     }
 
     [Fact]
-    public void MissedObjectivesAddNoStarButAStreakReachedEarlierStillCounts()
+    public void MissedObjectivesAddNoStarButAStreakReachedEarlierInTheAttemptStillCounts()
     {
         TrickGameScore level = Level();
         TrickGameScore.isObjectAvoidSucces = false;
@@ -53,5 +53,10 @@ public class TrickRulesTests : GameTest
         level.CheckStarts();
 
         Assert.Equal("*---**", TrickGameScore.order);
+
+        TrickGameScore.Retry();
+        level.CheckStarts();
+
+        Assert.Equal("*---*-", TrickGameScore.order);
     }
 }

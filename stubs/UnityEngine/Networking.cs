@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: a plain, single-process UNet (NetworkManager, NetworkBehaviour, writer/reader) and legacy Network.
+// Stand-in for Unity's engine: a plain, single-process UNet (NetworkManager, NetworkBehaviour, writer/reader) and legacy Network types.
 using System;
 using System.IO;
 using System.Text;
@@ -127,13 +127,4 @@ namespace UnityEngine
     public struct NetworkPlayer { }
 
     public enum NetworkDisconnection { LostConnection = 1, Disconnected = 0 }
-
-    // Legacy networking: one connection while the NetworkManager runs; closing one does nothing.
-    public static class Network
-    {
-        public static NetworkPlayer[] connections =>
-            NetworkManager.mode != NetworkManager.Mode.None ? new[] { new NetworkPlayer() } : new NetworkPlayer[0];
-
-        public static void CloseConnection(NetworkPlayer target, bool sendDisconnectionNotification) { }
-    }
 }
