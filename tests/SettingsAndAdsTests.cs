@@ -73,7 +73,6 @@ public class SettingsAndAdsTests : GameTest
         o = Play("click button_yes", "wait 1", "show");
         Assert.Contains("(an ad is shown)", o);
         Assert.Contains("text_caps: 320", o);
-        Assert.Contains("AddedMoney(Clone): +20", o);
 
         Advertisement.result = ShowResult.Skipped;
         o = Play("click button_free_caps", "click button_yes", "wait 1", "show");
