@@ -129,7 +129,7 @@ public partial class NetWorkTouch : NetworkBehaviour
                 // order, so the first matching cup in the array wins, not necessarily the nearest.
                 hits = Physics.RaycastAll(originPosition, throwDirection, distance);
                 bool isFound = false;
-                // With no hits at all, helpLine is cleared.
+                // Cleared unless the ray meets the target cup.
                 helpLine = Vector3.zero;
                 if (hits.Length > 0)
                 {
@@ -159,10 +159,6 @@ public partial class NetWorkTouch : NetworkBehaviour
                         helpLine = Quaternion.AngleAxis(-angle1.y, Vector3.up) * helpLine;
                                           
                     }
-                    else
-                    {
-                        helpLine = Vector3.zero;
-                    }                
                 }
             }
         }
@@ -203,9 +199,7 @@ public partial class NetWorkTouch : NetworkBehaviour
                         else if (touch.phase == TouchPhase.Ended && isBallInHand)
                         {
                             // Only a release of a ball still in hand counts as a throw.
-                            if (isBallInHand) {
-                                throwCount++;
-                            }
+                            throwCount++;
 
                             isBallInHand = false;
 

@@ -100,9 +100,6 @@ public partial class OnlineTouch : NetworkBehaviour {
 					// Turned into the view's frame, where the throw direction is built.
 					helpLine = Quaternion.AngleAxis (-cam.transform.eulerAngles.y, Vector3.up) * helpLine;
 
-				} else {
-					
-					helpLine = Vector3.zero;
 				}
 			}
 		}
