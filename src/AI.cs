@@ -47,7 +47,7 @@ public partial class AI : MonoBehaviour
         {
             // Any turn the AI does not own resets the throw timer, so its first throw of a turn
             // waits a full two seconds.
-            t._t = 0;
+            t.elapsed = 0;
         }
 
     }

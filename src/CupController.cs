@@ -29,7 +29,7 @@ public class CupController : MonoBehaviour {
     private float offsetX;
     private float offsetZ;
 
-    private float _t;
+    private float elapsed;
 
     /// <summary>
     /// Arrays are sized once from numberOfCups; changing that field at runtime without reallocating
@@ -81,8 +81,8 @@ public class CupController : MonoBehaviour {
         int positionX = 0;
         int positionZ = 0;
 
-        int numberTmp = rows;
-        int borderLine = numberTmp;
+        int cupsInRow = rows;
+        int borderLine = cupsInRow;
         for (int cup = 0; cup < numberOfCups; cup++) {
             cups[cup].transform.position = startPosition.transform.position + movementZ * positionZ + movementX * positionX;
 
@@ -90,8 +90,8 @@ public class CupController : MonoBehaviour {
             // borderLine is the index of the last cup in the current row plus one; after row 3 it
             // becomes 2+3=5, then 4+2=6 once the next row of two is done.
             if (cup == borderLine - 1) {
-                borderLine = cup + numberTmp;
-                numberTmp--;
+                borderLine = cup + cupsInRow;
+                cupsInRow--;
                 positionZ = 0;
                 positionX++;
             }
@@ -111,15 +111,15 @@ public class CupController : MonoBehaviour {
         int positionX = 0;
         int positionZ = 0;
 
-        int numberTmp = rows;
-        int borderLine = numberTmp;
+        int cupsInRow = rows;
+        int borderLine = cupsInRow;
         for (int cup = 0; cup < numberOfCups; cup++) {
             ownCups[cup].transform.position = startPositionOwn.transform.position + movementZ * positionZ + movementX * positionX;
 
             positionZ++;
             if (cup == borderLine - 1) {
-                borderLine = cup + numberTmp;
-                numberTmp--;
+                borderLine = cup + cupsInRow;
+                cupsInRow--;
                 positionZ = 0;
                 positionX++;
             }
@@ -173,13 +173,13 @@ public class CupController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Shared accumulator: every caller feeds the same _t, and it resets to zero only when it
+    /// Shared accumulator: every caller feeds the same elapsed time, and it resets to zero only when it
     /// reaches the threshold.
     /// </summary>
-    public bool IsTime(float tt) {
-        _t += Time.deltaTime;
-        if (_t >= tt) {
-            _t = 0;
+    public bool IsTime(float seconds) {
+        elapsed += Time.deltaTime;
+        if (elapsed >= seconds) {
+            elapsed = 0;
             return true;
         }
         return false;

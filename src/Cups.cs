@@ -182,7 +182,7 @@ public class Cups : MonoBehaviour {
 
         ownCupCount = numberOfCups;
         opponentCupCount = numberOfCups;
-        HearthBeat.instance.EndHeatnings();
+        HearthBeat.instance.EndHeartbeat();
         for (int i = 0; i < numberOfCups; i++) {
             ownCups[i] = Instantiate(cup, cupPositionOwn.transform);
             ownCups[i].name = "own_cup";
@@ -222,16 +222,16 @@ public class Cups : MonoBehaviour {
         // cups.
         int rows = CalculateCupRows(ownCups.Length);
 
-        int numberTmp = rows;
-        int borderLine = numberTmp;
+        int cupsInRow = rows;
+        int borderLine = cupsInRow;
         for (int cup = 0; cup < ownCups.Length; cup++) {
             ownCups[cup].transform.position = cupPositionOwn.transform.position + movementZ2 * positionZ + movementX2 * positionX;
             opponentCups[cup].transform.position = cupPositionOpponent.transform.position + movementZ * positionZ + movementX * positionX;
 
             positionZ++;
             if (cup == borderLine - 1) {
-                borderLine = cup + numberTmp;
-                numberTmp--;
+                borderLine = cup + cupsInRow;
+                cupsInRow--;
                 positionZ = 0;
                 positionX++;
             }

@@ -4,7 +4,7 @@ public class HearthBeat : MonoBehaviour {
 
 	public AudioClip[] beats;
 	/// <summary>
-	/// Static, so the once-per-round flag survives instance replacement; only EndHeatnings clears
+	/// Static, so the once-per-round flag survives instance replacement; only EndHeartbeat clears
 	/// it.
 	/// </summary>
 	static bool isLastCup = false;
@@ -39,7 +39,7 @@ public class HearthBeat : MonoBehaviour {
 		}
     }
 
-	public void EndHeatnings()
+	public void EndHeartbeat()
     {
 		if (isLastCup)
         {

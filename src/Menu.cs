@@ -332,7 +332,7 @@ public partial class Menu : MonoBehaviour
         Practice.isPractice = false;
         ShowBall();
         HideUI();
-        HearthBeat.instance.EndHeatnings();
+        HearthBeat.instance.EndHeartbeat();
         this.GetComponent<CameraPositionController>().CameraModeToMenu();
         this.GetComponent<DrunkEffect>().DeactivateDrunkMode();
         // The flag is cleared after showing, so one flag gives one ad.

@@ -41,7 +41,7 @@ public class NotificationText : MonoBehaviour
         textNotification.text = text;
         panel.Show();
         // A new notification gets the full time.
-        t._t = 0;
+        t.elapsed = 0;
         isShowing = true;
     }
 }

@@ -2,18 +2,18 @@ using UnityEngine;
 
 public class Timeri {
 
-	public float _t;
+	public float elapsed;
 
 	/// <summary>
-	/// Call once per frame. Returns true once tt seconds have built up, then restarts at zero and
-	/// drops any overshoot.
+	/// Call once per frame. Returns true once the given seconds have built up, then restarts at
+	/// zero and drops any overshoot.
 	/// </summary>
-	public bool IsTime(float tt)
+	public bool IsTime(float seconds)
 	{
-		_t += Time.deltaTime;
-		if (_t >= tt)
+		elapsed += Time.deltaTime;
+		if (elapsed >= seconds)
 		{
-			_t = 0;
+			elapsed = 0;
 			return true;
 		}
 		return false;

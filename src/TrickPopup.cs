@@ -27,7 +27,7 @@ public class TrickPopup : MonoBehaviour
         if (Touch.throwCount == 0)
         {
             isDone = false;
-            t._t = 0;
+            t.elapsed = 0;
         }
         if (GetComponent<TrickScorePopup>().popupWindow.activeSelf)
         {
