@@ -27,15 +27,15 @@ public class CameraMovement : MonoBehaviour
 
     private void UserInput()
     {
-        Vector3 v = tc.LongPress();
+        Vector3 pressPosition = tc.LongPress();
         // Swipe rotation runs only while the static isEnabled is set. NetWorkTouch clears it in
         // its Start.
         if (tc.Swipe() != Vector3.zero && isEnabled)
         {
-            Vector3 g = tc.Swipe();
+            Vector3 swipe = tc.Swipe();
 
             // Yaw step is tan(x/1000)*100 degrees. A 100 px swipe gives tan(0.1)*100 ≈ 10°.
-            transform.Rotate(Vector3.down, Mathf.Tan(g.x / 1000f) * 100f);
+            transform.Rotate(Vector3.down, Mathf.Tan(swipe.x / 1000f) * 100f);
             
             float y = 0f;
 
@@ -53,10 +53,10 @@ public class CameraMovement : MonoBehaviour
             // Pitch is kept and roll is forced to zero.
             transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, y, 0);
         }
-        else if (v != Vector3.zero)
+        else if (pressPosition != Vector3.zero)
         {
             RaycastHit hit;
-            Ray ray = Camera.main.ScreenPointToRay(v);
+            Ray ray = Camera.main.ScreenPointToRay(pressPosition);
             if (Physics.Raycast(ray, out hit))
             {
             }

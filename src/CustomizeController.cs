@@ -46,19 +46,19 @@ public class CustomizeController : MonoBehaviour
                 it = new Item[file.Length];
                 for (int i = 0; i < file.Length; i++)
                 {
-                    int v1 = file[i].name.IndexOf("_");
+                    int underscore = file[i].name.IndexOf("_");
                     it[i] = new Item();
                     it[i].index = i;//Index of Item
                     // Asset names are parsed as two leading characters, then the display name up
-                    // to the first underscore, then the rarity after it. For "t_Oak_rare" with v1
-                    // = 5 that gives name Substring(2, 3) = "Oak". A name with no underscore gives
-                    // v1 = -1, and Substring then throws.
-                    it[i].name = file[i].name.Substring(2, v1 - 2);
-                    // The rarity is everything after the first underscore. With length 10 and v1 =
-                    // 5 that is v = 4 characters, which gives "rare".
-                    int v = (file[i].name.Length - v1) - 1;
+                    // to the first underscore, then the rarity after it. For "t_Oak_rare" with
+                    // underscore = 5 that gives name Substring(2, 3) = "Oak". A name with no
+                    // underscore gives underscore = -1, and Substring then throws.
+                    it[i].name = file[i].name.Substring(2, underscore - 2);
+                    // The rarity is everything after the first underscore. With length 10 and
+                    // underscore = 5 that is rarityLength = 4 characters, which gives "rare".
+                    int rarityLength = (file[i].name.Length - underscore) - 1;
 
-                    it[i].rarity = file[i].name.Substring(v1 + 1, v);
+                    it[i].rarity = file[i].name.Substring(underscore + 1, rarityLength);
 
                     // The first asset in a fresh save starts owned, so each category always has
                     // one usable item at index 0.
@@ -75,13 +75,13 @@ public class CustomizeController : MonoBehaviour
                 items = new List<Item>(it);
                 for (int i = it.Length; i < file.Length; i++)
                 {
-                    int v1 = file[i].name.IndexOf("_");
+                    int underscore = file[i].name.IndexOf("_");
                     Item item = new Item();
                     item.index = i;//Index of Item
-                    item.name = file[i].name.Substring(2, v1 - 2);
-                    int v = (file[i].name.Length - v1) - 1;
+                    item.name = file[i].name.Substring(2, underscore - 2);
+                    int rarityLength = (file[i].name.Length - underscore) - 1;
 
-                    item.rarity = file[i].name.Substring(v1 + 1, v);
+                    item.rarity = file[i].name.Substring(underscore + 1, rarityLength);
                     items.Add(item);
                 }
                 Data.SaveObjectArray<Item>(folder, items.ToArray(), "dat");

@@ -20,28 +20,28 @@ public static class Data
 
     };
 
-    private static List<SavedInfo> si;
+    private static List<SavedInfo> savedInfos;
 
     /// <summary>
     /// Loads the index once; if the file is missing or unreadable the list starts empty.
     /// </summary>
     static Data()
     {
-        SavedInfo[] tmpArray = null;
+        SavedInfo[] savedArray = null;
         try
         {
-            tmpArray = LoadObjectArray<SavedInfo>("SavedDataInfo", "dat");
+            savedArray = LoadObjectArray<SavedInfo>("SavedDataInfo", "dat");
         }
         catch (Exception)
         {
         }
-        if (tmpArray == null)
+        if (savedArray == null)
         {
-            si = new List<SavedInfo>();
+            savedInfos = new List<SavedInfo>();
         }
         else
         {
-            si = new List<SavedInfo>(tmpArray);
+            savedInfos = new List<SavedInfo>(savedArray);
         }
     }
 
@@ -52,26 +52,26 @@ public static class Data
         // File.Create overwrites an existing file with the same tag and type.
         using FileStream file = File.Create(Application.persistentDataPath + "//" + tag + "." + fileType);
 
-        SavedInfo siTmp = new SavedInfo();
-        siTmp.filename = tag;
-        siTmp.fileType = fileType;
+        SavedInfo newInfo = new SavedInfo();
+        newInfo.filename = tag;
+        newInfo.fileType = fileType;
 
         // The index is keyed on name plus type, so saving again adds no duplicate entry.
-        for (int i = 0; i < si.Count; i++)
+        for (int i = 0; i < savedInfos.Count; i++)
         {
-            if (si[i].filename == siTmp.filename && siTmp.fileType == si[i].fileType)
+            if (savedInfos[i].filename == newInfo.filename && newInfo.fileType == savedInfos[i].fileType)
             {
                 foundInfo = true;
             }
         }
         if (!foundInfo)
         {
-            si.Add(siTmp);
+            savedInfos.Add(newInfo);
         }
 
         SaveInfo();
         // o's type must be marked Serializable or Serialize throws.
-        bf.Serialize(file, (object)o);
+        bf.Serialize(file, o);
         file.Close();
 
     }
@@ -82,20 +82,20 @@ public static class Data
         BinaryFormatter bf = new BinaryFormatter();
         using FileStream file = File.Create(Application.persistentDataPath + "//" + tag + "." + fileType);
 
-        SavedInfo siTmp = new SavedInfo();
-        siTmp.filename = tag;
-        siTmp.fileType = fileType;
+        SavedInfo newInfo = new SavedInfo();
+        newInfo.filename = tag;
+        newInfo.fileType = fileType;
 
-        for (int i = 0; i < si.Count; i++)
+        for (int i = 0; i < savedInfos.Count; i++)
         {
-            if (si[i].filename == siTmp.filename && siTmp.fileType == si[i].fileType)
+            if (savedInfos[i].filename == newInfo.filename && newInfo.fileType == savedInfos[i].fileType)
             {
                 foundInfo = true;
             }
         }
         if (!foundInfo)
         {
-            si.Add(siTmp);
+            savedInfos.Add(newInfo);
         }
 
         SaveInfo();
@@ -157,12 +157,12 @@ public static class Data
     public static void DeleteDataByFileType(string fileType)
     {
         // Runs backwards so that RemoveAt does not skip the following entry.
-        for (int i = si.Count - 1; i >= 0; i--)
+        for (int i = savedInfos.Count - 1; i >= 0; i--)
         {
-            if (si[i].fileType == fileType)
+            if (savedInfos[i].fileType == fileType)
             {
-                File.Delete(Application.persistentDataPath + "//" + si[i].filename + "." + si[i].fileType);
-                si.RemoveAt(i);
+                File.Delete(Application.persistentDataPath + "//" + savedInfos[i].filename + "." + savedInfos[i].fileType);
+                savedInfos.RemoveAt(i);
             }
         }
 
@@ -174,12 +174,12 @@ public static class Data
     public static void DeleteAllData()
     {
         // Only files recorded in the index are deleted.
-        for (int i = 0; i < si.Count; i++)
+        for (int i = 0; i < savedInfos.Count; i++)
         {
-            File.Delete(Application.persistentDataPath + "//" + si[i].filename + "." + si[i].fileType);
+            File.Delete(Application.persistentDataPath + "//" + savedInfos[i].filename + "." + savedInfos[i].fileType);
         }
 
-        si.Clear();
+        savedInfos.Clear();
         SaveInfo();
     }
 
@@ -190,16 +190,16 @@ public static class Data
         FileStream file = File.Create(Application.persistentDataPath + "//" + "SavedDataInfo" + "." + "dat");
 
         // Written as an array because the static constructor reads it back as SavedInfo[].
-        bf.Serialize(file, (object)si.ToArray());
+        bf.Serialize(file, savedInfos.ToArray());
         file.Close();
     }
 
     // debug all data
     public static void Debug(string fileType = "dat")
     {
-        for (int i = 0; i < si.Count; i++)
+        for (int i = 0; i < savedInfos.Count; i++)
         {
-            Debugger.Log(si[i].filename + "." + si[i].fileType);
+            Debugger.Log(savedInfos[i].filename + "." + savedInfos[i].fileType);
         }
     }
 }

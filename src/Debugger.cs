@@ -34,10 +34,10 @@ public class Debugger : MonoBehaviour
             }
 
             // Newest entry at the top, numbered from 1.
-            for (int i = text.Count - 1, ii = 0; i >= 0; i--, ii++)
+            for (int i = text.Count - 1, row = 0; i >= 0; i--, row++)
             {
 
-                GUI.Label(new Rect(20, 10 + ii * (fontSize + 10), Screen.width - 40, fontSize + 10), (ii + 1) + ": " + text[i]);
+                GUI.Label(new Rect(20, 10 + row * (fontSize + 10), Screen.width - 40, fontSize + 10), (row + 1) + ": " + text[i]);
             }
 
         }

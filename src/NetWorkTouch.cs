@@ -120,8 +120,8 @@ public partial class NetWorkTouch : NetworkBehaviour
                     throwDirection = new Vector3(-touchMagnitude.normalized.x, rot.normalized.y, rot.normalized.z);
                 }
 
-                Vector3 angle1 = cam.transform.eulerAngles;
-                throwDirection = Quaternion.AngleAxis(angle1.y, Vector3.up) * new Vector3(throwDirection.x, 0.0f, throwDirection.y);
+                Vector3 cameraAngles = cam.transform.eulerAngles;
+                throwDirection = Quaternion.AngleAxis(cameraAngles.y, Vector3.up) * new Vector3(throwDirection.x, 0.0f, throwDirection.y);
                 RaycastHit[] hits;
                 RaycastHit cup;
                 cup = default(RaycastHit);
@@ -156,7 +156,7 @@ public partial class NetWorkTouch : NetworkBehaviour
                         // Flattened so aim help only bends the horizontal direction.
                         helpLine = new Vector3(helpLine.x, 0, helpLine.z);
                         // Turned into the view's frame, where the throw direction is built.
-                        helpLine = Quaternion.AngleAxis(-angle1.y, Vector3.up) * helpLine;
+                        helpLine = Quaternion.AngleAxis(-cameraAngles.y, Vector3.up) * helpLine;
                                           
                     }
                 }
@@ -232,9 +232,9 @@ public partial class NetWorkTouch : NetworkBehaviour
                             // 0.5.
                             throwDirection *= length / 1000;
 
-                            Vector3 angle1 = cam.transform.eulerAngles;
+                            Vector3 cameraAngles = cam.transform.eulerAngles;
                             // Camera yaw makes the swipe relative to the current view.
-                            throwDirection = Quaternion.AngleAxis(angle1.y, Vector3.up) * throwDirection;
+                            throwDirection = Quaternion.AngleAxis(cameraAngles.y, Vector3.up) * throwDirection;
                             ball.GetComponent<Rigidbody>().AddForce(throwDirection);
 
                             ball.GetComponent<Ball>().isThrown = true;
@@ -316,10 +316,10 @@ public partial class NetWorkTouch : NetworkBehaviour
                 
 
                 // The arrow shows pitch about forward, then turns with camera yaw.
-                Quaternion rotation1 = Quaternion.AngleAxis(angle, Vector3.forward);
-                Quaternion rotation2 = Quaternion.AngleAxis(cam.transform.eulerAngles.y, Vector3.up);
+                Quaternion pitch = Quaternion.AngleAxis(angle, Vector3.forward);
+                Quaternion yaw = Quaternion.AngleAxis(cam.transform.eulerAngles.y, Vector3.up);
 
-                arrow.transform.rotation = rotation2 * rotation1;
+                arrow.transform.rotation = yaw * pitch;
 
                 // Stored for whoever's turn it is, so each side keeps its own angle.
                 if (LocalMatch.isPlayerOneTurn)

@@ -237,10 +237,10 @@ public partial class OnlineTouch : NetworkBehaviour {
 
 					}
 				}
-				Quaternion rot = Quaternion.AngleAxis (angle, Vector3.forward);
+				Quaternion pitch = Quaternion.AngleAxis (angle, Vector3.forward);
 
-				Quaternion rot2 = Quaternion.AngleAxis (cam.transform.eulerAngles.y, Vector3.up);
-				arrow.transform.rotation = rot2 * rot;
+				Quaternion yaw = Quaternion.AngleAxis (cam.transform.eulerAngles.y, Vector3.up);
+				arrow.transform.rotation = yaw * pitch;
 
 				// The angle is stored for whichever side's turn it is, and restored from there
 				// when throwing.

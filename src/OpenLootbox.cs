@@ -11,9 +11,9 @@ public class OpenLootbox : MonoBehaviour
 
     public GameObject wallLootboxItem, floorLootboxItem, ballLootboxItem, tableLootboxItem, musicLootboxItem, cupLootboxItem;
     public AudioClip commonClip, rareClip, epicClip, legeClip;
-    string rar = "common";
+    string rarity = "common";
     Item selected;
-    LootBoxItem lbi;
+    LootBoxItem lootboxItem;
     GameObject selectedItem, selectedLootbox, itemShowing;
     public GameObject itemInfo;
     bool isShowing, isAllowedItem;
@@ -156,37 +156,37 @@ public class OpenLootbox : MonoBehaviour
     {
         // The int overload of Random.Range excludes its max, so +1 makes macCaps reachable: 5 and
         // 10 give 5 to 10.
-        return Random.Range(lbi.minCaps, lbi.macCaps + 1);
+        return Random.Range(lootboxItem.minCaps, lootboxItem.macCaps + 1);
     }
-    int debugCount = 0;
+    int attemptCount = 0;
 
     public void OpenLootBox(int index, GameObject lootbox)
     {
         this.GetComponent<Menu>().HideOpenButton();
-        lbi = LootBoxManager.lootboxes[index];
+        lootboxItem = LootBoxManager.lootboxes[index];
         Destroy(lootbox.GetComponent<LootboxShake>());
         // Gives 0 to 99. Bands are cumulative: with commonChance 60 and rareChance 25, 0–59 is
-        // common and 60–84 is rare. A roll past every band keeps rar from the previous box.
+        // common and 60–84 is rare. A roll past every band keeps rarity from the previous box.
         int chance = Random.Range(0, 100);
-        if (chance < lbi.commonChance)
+        if (chance < lootboxItem.commonChance)
         {
-            rar = "common";
+            rarity = "common";
         }
-        else if (chance - lbi.commonChance < lbi.rareChance)
+        else if (chance - lootboxItem.commonChance < lootboxItem.rareChance)
         {
-            rar = "rare";
+            rarity = "rare";
         }
-        else if ((chance - lbi.commonChance - lbi.rareChance) < lbi.epicChance)
+        else if ((chance - lootboxItem.commonChance - lootboxItem.rareChance) < lootboxItem.epicChance)
         {
-            rar = "epic";
+            rarity = "epic";
         }
-        else if ((chance - lbi.commonChance - lbi.rareChance - lbi.epicChance) < lbi.legeChance)
+        else if ((chance - lootboxItem.commonChance - lootboxItem.rareChance - lootboxItem.epicChance) < lootboxItem.legeChance)
         {
-            rar = "legendary";
+            rarity = "legendary";
         }
 
         
-        // RandomizeItem increments debugCount, so this stops after 1000 attempts even if every
+        // RandomizeItem increments attemptCount, so this stops after 1000 attempts even if every
         // category is exhausted, leaving selected null.
         do
         {
@@ -197,26 +197,26 @@ public class OpenLootbox : MonoBehaviour
             {
                 isAllowedItem = false;
                  chance = Random.Range(0, 100);
-                if (chance < lbi.commonChance)
+                if (chance < lootboxItem.commonChance)
                 {
-                    rar = "common";
+                    rarity = "common";
                 }
-                else if (chance - lbi.commonChance < lbi.rareChance)
+                else if (chance - lootboxItem.commonChance < lootboxItem.rareChance)
                 {
-                    rar = "rare";
+                    rarity = "rare";
                 }
-                else if ((chance - lbi.commonChance - lbi.rareChance) < lbi.epicChance)
+                else if ((chance - lootboxItem.commonChance - lootboxItem.rareChance) < lootboxItem.epicChance)
                 {
-                    rar = "epic";
+                    rarity = "epic";
                 }
-                else if ((chance - lbi.commonChance - lbi.rareChance - lbi.epicChance) < lbi.legeChance)
+                else if ((chance - lootboxItem.commonChance - lootboxItem.rareChance - lootboxItem.epicChance) < lootboxItem.legeChance)
                 {
-                    rar = "legendary";
+                    rarity = "legendary";
                 }
             }
 
-        } while (!isAllowedItem && debugCount < 1000);
-        debugCount = 0;
+        } while (!isAllowedItem && attemptCount < 1000);
+        attemptCount = 0;
         // Reset so the next box starts with no item marked as allowed.
         isAllowedItem = false;
         
@@ -237,7 +237,7 @@ public class OpenLootbox : MonoBehaviour
 
     void RandomizeItem()
     {
-        debugCount++;
+        attemptCount++;
         // The int overload excludes 6, so all six categories, 0 to 5, are equally likely.
         switch (Random.Range(0, 6))
         {
@@ -270,7 +270,7 @@ public class OpenLootbox : MonoBehaviour
     #region Randomize item methods
     void RandomizeTextureToWall()
     {
-        selected = CustomizeController.texturesWall.RandomizeLootboxItem(rar);
+        selected = CustomizeController.texturesWall.RandomizeLootboxItem(rarity);
         if (selected != null)
         {
             isAllowedItem = true;
@@ -286,7 +286,7 @@ public class OpenLootbox : MonoBehaviour
     }
     void RandomizeTextureToFloor()
     {
-        selected = CustomizeController.texturesFloor.RandomizeLootboxItem(rar);
+        selected = CustomizeController.texturesFloor.RandomizeLootboxItem(rarity);
         if (selected != null)
         {
             isAllowedItem = true;
@@ -301,7 +301,7 @@ public class OpenLootbox : MonoBehaviour
 
     void RandomizeTextureToBall()
     {
-        selected = CustomizeController.texturesBall.RandomizeLootboxItem(rar);
+        selected = CustomizeController.texturesBall.RandomizeLootboxItem(rarity);
         if (selected != null)
         {
             isAllowedItem = true;
@@ -316,7 +316,7 @@ public class OpenLootbox : MonoBehaviour
 
     void RandomizeTextureToTable()
     {
-        selected = CustomizeController.texturesTable.RandomizeLootboxItem(rar);
+        selected = CustomizeController.texturesTable.RandomizeLootboxItem(rarity);
         if (selected != null)
         {
             isAllowedItem = true;
@@ -331,7 +331,7 @@ public class OpenLootbox : MonoBehaviour
 
     void RandomizeTextureToCup()
     {
-        selected = CustomizeController.texturesCup.RandomizeLootboxItem(rar);
+        selected = CustomizeController.texturesCup.RandomizeLootboxItem(rarity);
         if (selected != null)
         {
             isAllowedItem = true;
@@ -348,7 +348,7 @@ public class OpenLootbox : MonoBehaviour
     void RandomizeSoundtrack()
     {
         // Soundtracks have no preview mesh, so no material is set.
-        selected = CustomizeController.audios.RandomizeLootboxItem(rar);
+        selected = CustomizeController.audios.RandomizeLootboxItem(rarity);
         if (selected != null)
         {
             isAllowedItem = true;

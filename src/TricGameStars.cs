@@ -29,25 +29,25 @@ public class TricGameStars : MonoBehaviour {
     /// </summary>
     public void SetStarData()
     {
-        if (TrickGame.sd.starCount == 0){
+        if (TrickGame.starData.starCount == 0){
             star1.sprite = noStar;
             star2.sprite = noStar;
             star3.sprite = noStar;
         }
 
-        if (TrickGame.sd.starCount == 1){
+        if (TrickGame.starData.starCount == 1){
             star1.sprite = glowStar;
             star2.sprite = noStar;
             star3.sprite = noStar;
         }
 
-        if (TrickGame.sd.starCount == 2){
+        if (TrickGame.starData.starCount == 2){
             star1.sprite = glowStar;
             star2.sprite = glowStar;
             star3.sprite = noStar;
         }
 
-        if (TrickGame.sd.starCount == 3){
+        if (TrickGame.starData.starCount == 3){
             star1.sprite = glowStar;
             star2.sprite = glowStar;
             star3.sprite = glowStar;

@@ -10,7 +10,7 @@ public class TrickGame : MonoBehaviour{
 		public int starCount;
 	}
 
-	public static StarData sd = new StarData();
+	public static StarData starData = new StarData();
 	public static int currentThrows;
 	public static bool showAdd;
 	

@@ -53,7 +53,7 @@ public class TrickScorePopup : MonoBehaviour
     {
         Touch.DisableTouch();
         level.CheckStarts();
-        TrickGame.sd.starCount = TrickGameScore.stars;
+        TrickGame.starData.starCount = TrickGameScore.stars;
         Currency.instance.AddCaps(TrickGameScore.reward);
         GetComponent<TrickUI>().reward.text = "+" + TrickGameScore.reward;
 
