@@ -42,8 +42,8 @@ public class CupController : MonoBehaviour {
         // Neighbouring cups in a triangle sit 60 degrees apart, so a diagonal step is radius*sin30
         // sideways and radius*sin60 forward. With radius 0.1 that is 0.05 on X and about 0.0866 on
         // Z.
-        offsetX = radius * Mathf.Sin(Mathf.PI * 30 / 180);
-        offsetZ = radius * Mathf.Sin(Mathf.PI * 60 / 180);
+        offsetX = radius * Mathf.Sin(30 * Mathf.Deg2Rad);
+        offsetZ = radius * Mathf.Sin(60 * Mathf.Deg2Rad);
 
         sc = GetComponent<SceneController>();
         mc = GetComponent<MatchController>();
@@ -206,7 +206,7 @@ public class CupController : MonoBehaviour {
                 // Diagonal cases are tested before the straight left and right moves, so a touch
                 // that is off on both axes always moves diagonally. A touch off only on Z leaves
                 // newCupPos at the origin, which the viability check rejects through its z test.
-                Vector3 newCupPos = new Vector3(0, 0, 0);
+                Vector3 newCupPos = Vector3.zero;
                 if(pos.x > cups[selectedCupIndex].transform.position.x + radius/2 && pos.z < cups[selectedCupIndex].transform.position.z - radius/2) {
                     newCupPos = new Vector3(cups[selectedCupIndex].transform.position.x + offsetX, cups[selectedCupIndex].transform.position.y, cups[selectedCupIndex].transform.position.z - offsetZ);
                 } else if (pos.x < cups[selectedCupIndex].transform.position.x - radius / 2 && pos.z > cups[selectedCupIndex].transform.position.z + radius / 2) {

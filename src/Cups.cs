@@ -208,8 +208,8 @@ public class Cups : MonoBehaviour {
 
     public void InitializeCupPositions() {
 
-        float offsetX = radius * Mathf.Sin(Mathf.PI * 30 / 180);
-        float offsetZ = radius * Mathf.Sin(Mathf.PI * 60 / 180);
+        float offsetX = radius * Mathf.Sin(30 * Mathf.Deg2Rad);
+        float offsetZ = radius * Mathf.Sin(60 * Mathf.Deg2Rad);
 
         Vector3 movementX = new Vector3(offsetX, 0, offsetZ);
         Vector3 movementZ = new Vector3(-offsetX, 0, offsetZ);

@@ -31,18 +31,17 @@ public class LootboxMenu : MonoBehaviour
         {
             if (LootBoxManager.IsOpeningByPosition(0))
             {
-                // Remaining time is readyTime minus now, cast to int. For example 3725.8 becomes
-                // 3725.
-                lootbox1Text.text = Tools.SecondsToTime((int)(LootBoxManager.lootboxes[LootBoxManager.openingLootboxIndex].readyTime - Tools.TimeNowInSeconds()));
+                // Remaining time is readyTime minus now, in whole seconds.
+                lootbox1Text.text = Tools.SecondsToTime(LootBoxManager.lootboxes[LootBoxManager.openingLootboxIndex].readyTime - Tools.TimeNowInSeconds());
             }
             if (LootBoxManager.IsOpeningByPosition(1))
             {
-                lootbox2Text.text = Tools.SecondsToTime((int)(LootBoxManager.lootboxes[LootBoxManager.openingLootboxIndex].readyTime - Tools.TimeNowInSeconds()));
+                lootbox2Text.text = Tools.SecondsToTime(LootBoxManager.lootboxes[LootBoxManager.openingLootboxIndex].readyTime - Tools.TimeNowInSeconds());
 
             }
             if (LootBoxManager.IsOpeningByPosition(2))
             {
-                lootbox3Text.text = Tools.SecondsToTime((int)(LootBoxManager.lootboxes[LootBoxManager.openingLootboxIndex].readyTime - Tools.TimeNowInSeconds()));
+                lootbox3Text.text = Tools.SecondsToTime(LootBoxManager.lootboxes[LootBoxManager.openingLootboxIndex].readyTime - Tools.TimeNowInSeconds());
 
             }
         }

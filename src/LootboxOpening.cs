@@ -29,9 +29,7 @@ public class LootboxOpening : MonoBehaviour
             transform.localScale = Vector3.Lerp(transform.localScale, new Vector3(minScale, minScale, minScale), 0.05f);
             if (transform.localScale.x <= minScale + 0.01f)
             {
-                // A UnityEngine.Object converts to true while it exists, so this sets direction to
-                // true.
-                direction = transform;
+                direction = true;
             }
         }
     }
@@ -41,6 +39,6 @@ public class LootboxOpening : MonoBehaviour
     /// </summary>
     private void OnDestroy()
     {
-        transform.localScale = new Vector3(1f, 1f, 1f);
+        transform.localScale = Vector3.one;
     }
 }

@@ -189,7 +189,7 @@ public partial class NetWorkTouch : NetworkBehaviour
                         if (touch.phase == TouchPhase.Began)
                         {
                             // Every Began inside the throw area creates and spawns a new ball.
-                            ball = (GameObject)Instantiate(Ball);
+                            ball = Instantiate(Ball);
                             CmdSpawnBall(ball);
 
                             touchOrigin = touch.position;

@@ -75,7 +75,7 @@ public class OnlineGameManager : NetworkBehaviour{
 	[Command]
 	public void CmdSpawnObjec(Vector3 throwPos, Vector3 force){
 		
-		ball = (GameObject)Instantiate (Ball);
+		ball = Instantiate (Ball);
 		ball.transform.position = throwPos;
 		ball.GetComponent<Ball> ().isThrown = true;
 		ball.GetComponent<Rigidbody> ().AddForce (force);
@@ -99,7 +99,7 @@ public class OnlineGameManager : NetworkBehaviour{
 	[ClientRpc]
 	public void RpcSpawnObject(Vector3 throwPos, Vector3 force){
 		
-		ball = (GameObject)Instantiate (Ball);
+		ball = Instantiate (Ball);
 		ball.transform.position = throwPos;
 		ball.GetComponent<Ball> ().isThrown = true;
 		ball.GetComponent<Rigidbody> ().AddForce (force);

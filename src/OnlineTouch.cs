@@ -122,7 +122,7 @@ public partial class OnlineTouch : NetworkBehaviour {
 						Vector3 pos = cam.ScreenToWorldPoint (new Vector3 (touch.position.x, touch.position.y, 0.1f));
 
 						if (touch.phase == TouchPhase.Began) {
-							ball = (GameObject)Instantiate (Ball, pos, Quaternion.identity);
+							ball = Instantiate (Ball, pos, Quaternion.identity);
 							NetworkServer.Spawn (ball);
 
 							touchOrigin = touch.position;
@@ -276,8 +276,8 @@ public partial class OnlineTouch : NetworkBehaviour {
 			Destroy (ball);
 			Destroy (arrow);
 			angleText.gameObject.SetActive (false);
-			ball = (GameObject)Instantiate (Ball, angleChangeBallPosition.transform.position,Quaternion.identity);
-			arrow = (GameObject)Instantiate (Arrow, angleChangeBallPosition.transform.position, Arrow.transform.rotation);
+			ball = Instantiate (Ball, angleChangeBallPosition.transform.position,Quaternion.identity);
+			arrow = Instantiate (Arrow, angleChangeBallPosition.transform.position, Arrow.transform.rotation);
 			angleText.gameObject.SetActive (true);
 			if(!TrickGame.isTrickGame){
 				GetComponent<CameraPositionController>().CameraModeToChangeAngle();

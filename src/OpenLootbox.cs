@@ -92,7 +92,7 @@ public class OpenLootbox : MonoBehaviour
             aSource.clip = legeClip;
         }
 
-        itemShowing = (GameObject)GameObject.Instantiate(selectedItem);
+        itemShowing = GameObject.Instantiate(selectedItem);
         itemShowing.transform.position = selectedLootbox.transform.GetChild(0).transform.position;
 
         itemInfo.GetComponent<MoveBackAndForth>().Show();

@@ -12,31 +12,24 @@ public static class Tools{
 	/// </summary>
 	public static Transform MoveSmoothlyTo(Transform startPos, Transform to, float speed)
 	{
-		Transform t = startPos;
-		t.transform.position = Vector3.Lerp(startPos.transform.position, to.transform.position, speed * Time.deltaTime);
-		t.transform.rotation  = Quaternion.Lerp(startPos.transform.rotation, to.transform.rotation, speed * Time.deltaTime);
-		t.transform.localScale = Vector3.Lerp (startPos.transform.localScale, to.transform.localScale, speed * Time.deltaTime);
-		return t;
+		startPos.position = Vector3.Lerp(startPos.position, to.position, speed * Time.deltaTime);
+		startPos.rotation  = Quaternion.Lerp(startPos.rotation, to.rotation, speed * Time.deltaTime);
+		startPos.localScale = Vector3.Lerp (startPos.localScale, to.localScale, speed * Time.deltaTime);
+		return startPos;
 	}
 
 	public static Vector3 MoveSmoothlyToVector(Vector3 startPos, Vector3 to, float speed)
 	{
-		Vector3 t = startPos;
 		// Here speed is the lerp fraction itself and is not scaled by frame time.
-		t = Vector3.Lerp (startPos, to, speed);
-		return t;
+		return Vector3.Lerp (startPos, to, speed);
 	}
 
 	public static string SecondsToTime(long seconds)
 	{
-		string time = string.Empty;
-		long total = seconds;
 		// Example: 3725 seconds gives hours 1, minutes 2 and seconds 5, shown as "01:02:05".
-		long hours = total / 3600;
-		long minutes = total % 3600 / 60;
-		long seconds_dbg = total % 60;
-		time = string.Format ("{0:00}:{1:00}:{2:00}", hours, minutes, seconds_dbg);
-		return time;
+		long hours = seconds / 3600;
+		long minutes = seconds % 3600 / 60;
+		return string.Format ("{0:00}:{1:00}:{2:00}", hours, minutes, seconds % 60);
 	}
 
 	public static Vector3 StringToVector3(string sVector)
@@ -52,21 +45,16 @@ public static class Tools{
 		string[] sArray = sVector.Split(',');
 		
 		// store as a Vector3
-		Vector3 result = new Vector3(
+		return new Vector3(
 			float.Parse(sArray[0]),
 			float.Parse(sArray[1]),
 			float.Parse(sArray[2]));
-		
-		return result;
 	}
 
 	public static long TimeNowInSeconds()
 	{
-		long ticks = System.DateTime.Now.Ticks;
-		// Ticks are 100 ns each, so dividing by 10,000,000 gives whole seconds of local time.
-		long seconds = ticks / 10000000;
-
-		return seconds;
+		// Ticks are 100 ns each, so dividing by TicksPerSecond gives whole seconds of local time.
+		return DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
 	}
 
 	public static float TimeSecondsToHours(int seconds)
