@@ -106,18 +106,18 @@ public partial class NetWorkTouch : NetworkBehaviour
                 Vector3 ballPosition = Camera.main.ScreenToWorldPoint(new Vector3(touchStart.x, touchStart.y, offsetFromCamera.y));
                 float directionDegrees = 80f;
                 Vector3 originPosition = new Vector3(ballPosition.x, 0.15f, ballPosition.z);
-                Vector3 touchMagnitude = new Vector3(touchStart.x, touchStart.y, 0) - touchOrigin;
+                Vector3 swipe = new Vector3(touchStart.x, touchStart.y, 0) - touchOrigin;
                 Vector3 throwDirection;
                 Vector3 rot = new Vector3(0, Mathf.Sin(Mathf.Deg2Rad * directionDegrees), Mathf.Cos(Mathf.Deg2Rad * directionDegrees));
                
                 // A swipe ending below its start mirrors the sideways part.
                 if (touchStart.y > touchOrigin.y)
                 {
-                    throwDirection = new Vector3(touchMagnitude.normalized.x, rot.normalized.y, rot.normalized.z);
+                    throwDirection = new Vector3(swipe.normalized.x, rot.normalized.y, rot.normalized.z);
                 }
                 else
                 {
-                    throwDirection = new Vector3(-touchMagnitude.normalized.x, rot.normalized.y, rot.normalized.z);
+                    throwDirection = new Vector3(-swipe.normalized.x, rot.normalized.y, rot.normalized.z);
                 }
 
                 Vector3 cameraAngles = cam.transform.eulerAngles;
@@ -205,7 +205,7 @@ public partial class NetWorkTouch : NetworkBehaviour
 
                             touchStart = touch.position;
 
-                            Vector3 touchMagnitude = new Vector3(touchStart.x, touchStart.y, 0) - touchOrigin;
+                            Vector3 swipe = new Vector3(touchStart.x, touchStart.y, 0) - touchOrigin;
                             float length = Vector3.Distance(touchOrigin, touchStart);
 
                             // Pitch from the active angle. At 45°, y = z ≈ 0.707.
@@ -216,11 +216,11 @@ public partial class NetWorkTouch : NetworkBehaviour
                             Vector3 throwDirection;
                             if (touchStart.y > touchOrigin.y)
                             {
-                                throwDirection = new Vector3(touchMagnitude.normalized.x, rot.normalized.y, rot.normalized.z);
+                                throwDirection = new Vector3(swipe.normalized.x, rot.normalized.y, rot.normalized.z);
                             }
                             else
                             {
-                                throwDirection = new Vector3(-touchMagnitude.normalized.x, rot.normalized.y, rot.normalized.z);
+                                throwDirection = new Vector3(-swipe.normalized.x, rot.normalized.y, rot.normalized.z);
                             }
                             if (helpLine != Vector3.zero)
                             {

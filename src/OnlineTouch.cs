@@ -61,16 +61,16 @@ public partial class OnlineTouch : NetworkBehaviour {
 
 			//Starting ray direction calculation
 			Vector2 currPos = touchStart;
-			Vector3 angleToUseInRayCast = new Vector3 (currPos.x, currPos.y, 0) - touchOrigin;
+			Vector3 swipe = new Vector3 (currPos.x, currPos.y, 0) - touchOrigin;
 			// Pitch of the throw: at 80° this gives y ≈ 0.985, z ≈ 0.174.
 			Vector3 forward = new Vector3 (0, Mathf.Sin (Mathf.Deg2Rad * angle), Mathf.Cos (Mathf.Deg2Rad * angle));
 			Vector3 dir;
 
 			// Sideways direction is mirrored when the swipe ends below where it began.
 			if (currPos.y > touchOrigin.y) {
-				dir = new Vector3 (angleToUseInRayCast.normalized.x, forward.normalized.y, forward.normalized.z);
+				dir = new Vector3 (swipe.normalized.x, forward.normalized.y, forward.normalized.z);
 			} else {
-				dir = new Vector3 (-angleToUseInRayCast.normalized.x, forward.normalized.y, forward.normalized.z);
+				dir = new Vector3 (-swipe.normalized.x, forward.normalized.y, forward.normalized.z);
 			}
 			dir = Quaternion.AngleAxis (cam.transform.eulerAngles.y, Vector3.up) * new Vector3 (dir.x, 0, dir.y);
 			RaycastHit[] hits = Physics.RaycastAll (startRay, dir, range);
@@ -130,7 +130,7 @@ public partial class OnlineTouch : NetworkBehaviour {
 							
 						} else if (touch.phase == TouchPhase.Ended && isBallInHand) {
 							Vector2 currPos = touch.position;
-							Vector3 angleToUseInRayCast = new Vector3 (currPos.x, currPos.y, 0) - touchOrigin;
+							Vector3 swipe = new Vector3 (currPos.x, currPos.y, 0) - touchOrigin;
 
 							float dirMag = Vector3.Distance (touchOrigin, currPos);
 
@@ -143,9 +143,9 @@ public partial class OnlineTouch : NetworkBehaviour {
 
 
 							if (currPos.y > touchOrigin.y) {
-								dir = new Vector3 (angleToUseInRayCast.normalized.x, forward.normalized.y, forward.normalized.z);
+								dir = new Vector3 (swipe.normalized.x, forward.normalized.y, forward.normalized.z);
 							} else {
-								dir = new Vector3 (-angleToUseInRayCast.normalized.x, forward.normalized.y, forward.normalized.z);
+								dir = new Vector3 (-swipe.normalized.x, forward.normalized.y, forward.normalized.z);
 							}
 
 							if (helpLine != Vector3.zero) {

@@ -12,7 +12,7 @@ public class TrickGame : MonoBehaviour{
 
 	public static StarData starData = new StarData();
 	public static int currentThrows;
-	public static bool showAdd;
+	public static bool showAd;
 	
 	public GameObject ChangeAnglePosition;
 	public GameObject changeAngleArrow;
@@ -115,9 +115,9 @@ public class TrickGame : MonoBehaviour{
 		}
 	}
 
-	public static void ShowAdd(){
+	public static void ShowAd(){
 		Ads.instance.ShowAd();
-		showAdd = false;
+		showAd = false;
 		currentThrows = 0;
 	}
 }

@@ -63,7 +63,7 @@ public class TrickGameScore : MonoBehaviour {
 			// From 50 trick throws on, an ad is flagged for the next quit, retry or level-select
 			// exit.
 			if(TrickGame.currentThrows>= 50){
-				TrickGame.showAdd = true;
+				TrickGame.showAd = true;
 			}
 
 			isObjectAvoidSucces = true;

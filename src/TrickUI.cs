@@ -23,8 +23,8 @@ public class TrickUI : MonoBehaviour {
 	}
 
 	public void QuitGame() {
-		if (TrickGame.showAdd) {
-			TrickGame.ShowAdd();	
+		if (TrickGame.showAd) {
+			TrickGame.ShowAd();	
 		}
 		Touch.isEnabled = false;
 		TrickGame.isTrickGame = false;
@@ -39,8 +39,8 @@ public class TrickUI : MonoBehaviour {
 	}
 
 	public void TryAgain() {
-		if (TrickGame.showAdd) {
-			TrickGame.ShowAdd();
+		if (TrickGame.showAd) {
+			TrickGame.ShowAd();
 		}
 		// Retry does not clear Touch.throwCount, so it is reset here before the level reloads.
 		Touch.throwCount = 0;
@@ -53,8 +53,8 @@ public class TrickUI : MonoBehaviour {
 	/// panels slide in and both popups close.
 	/// </summary>
 	void ToLevelSelection() {
-		if (TrickGame.showAdd) {
-			TrickGame.ShowAdd();
+		if (TrickGame.showAd) {
+			TrickGame.ShowAd();
 		}
 		GetComponent<CameraPositionController> ().CameraModeToSettings ();
 		TrickCamera.isEnabled = false;
