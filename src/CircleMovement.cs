@@ -28,9 +28,7 @@ public partial class CircleMovement : MonoBehaviour
         r = r.normalized * rLenght;
 
                 //calc tengent
-        Vector3 temp = Quaternion.Euler(0, -90, 0) * r.normalized;
-
-        n = temp.normalized;
+        n = (Quaternion.Euler(0, -90, 0) * r.normalized).normalized;
         //calc n
         n = n.normalized*speed;
 
