@@ -332,7 +332,7 @@ public class CustomizeController : MonoBehaviour
 
     /// <summary>
     /// This is the handler that Buy and UpdateBuyButton act on. It must match the dropdown entry,
-    /// and bt keeps the two in step.
+    /// and OnDropdownValueChange keeps the two in step.
     /// </summary>
     private static ItemHandler selected;
     public Dropdown dropdown;
@@ -417,7 +417,7 @@ public class CustomizeController : MonoBehaviour
             }
 
             dropdown.AddOptions(list);
-            dropdown.onValueChanged.AddListener(bt);
+            dropdown.onValueChanged.AddListener(OnDropdownValueChange);
 
             rarityText = bottomBar.transform.Find("info_bar/rarity").GetComponent<Text>();
             priceText = bottomBar.transform.Find("info_bar/cost").GetComponent<Text>();
@@ -605,7 +605,7 @@ public class CustomizeController : MonoBehaviour
     {
         // An unknown rarity keeps black text and leaves currentPrice and the price label from the
         // item shown before.
-        string co = "black";
+        string rarityColor = "black";
 
         selectedObject.text = texturesTable.SelectedItem().name;
 
@@ -615,34 +615,34 @@ public class CustomizeController : MonoBehaviour
         {
             currentPrice = 20;
             priceText.text = "<color=white>20</color>";
-            co = "cyan";
+            rarityColor = "cyan";
         }
         else if (texturesTable.SelectedItem().rarity.ToUpper() == "RARE")
         {
             currentPrice = 80;
             priceText.text = "<color=white>80</color>";
-            co = "orange";
+            rarityColor = "orange";
         }
         else if (texturesTable.SelectedItem().rarity.ToUpper() == "EPIC")
         {
             currentPrice = 150;
             priceText.text = "<color=white>150</color>";
-            co = "purple";
+            rarityColor = "purple";
         }
         else if (texturesTable.SelectedItem().rarity.ToUpper() == "LEGENDARY")
         {
             currentPrice = 300;
             priceText.text = "<color=white>300</color>";
-            co = "yellow";
+            rarityColor = "yellow";
         }
 
-        rarityText.text = "<color=" + co + ">(" + texturesTable.SelectedItem().rarity + ")</color>";
+        rarityText.text = "<color=" + rarityColor + ">(" + texturesTable.SelectedItem().rarity + ")</color>";
     }
 
     void UpdateBallUI()
     {
 
-        string co = "black";
+        string rarityColor = "black";
 
         selectedObject.text = texturesBall.SelectedItem().name;
 
@@ -650,103 +650,103 @@ public class CustomizeController : MonoBehaviour
         {
             currentPrice = 20;
             priceText.text = "<color=white>20</color>";
-            co = "cyan";
+            rarityColor = "cyan";
         }
         else if (texturesBall.SelectedItem().rarity.ToUpper() == "RARE")
         {
             currentPrice = 80;
             priceText.text = "<color=white>80</color>";
-            co = "orange";
+            rarityColor = "orange";
         }
         else if (texturesBall.SelectedItem().rarity.ToUpper() == "EPIC")
         {
             currentPrice = 150;
             priceText.text = "<color=white>150</color>";
-            co = "purple";
+            rarityColor = "purple";
         }
         else if (texturesBall.SelectedItem().rarity.ToUpper() == "LEGENDARY")
         {
             currentPrice = 300;
             priceText.text = "<color=white>300</color>";
-            co = "yellow";
+            rarityColor = "yellow";
         }
 
-        rarityText.text = "<color=" + co + ">(" + texturesBall.SelectedItem().rarity + ")</color>";
+        rarityText.text = "<color=" + rarityColor + ">(" + texturesBall.SelectedItem().rarity + ")</color>";
     }
 
     void UpdateWallUI()
     {
-        string co = "black";
+        string rarityColor = "black";
 
         selectedObject.text = texturesWall.SelectedItem().name;
-        // The walls and floor tilt the customize camera to 15 and 55 degrees, and bt resets it to
-        // 30 on every entry change.
+        // The walls and floor tilt the customize camera to 15 and 55 degrees, and
+        // OnDropdownValueChange resets it to 30 on every entry change.
         GetComponent<CameraPositionController>().customizePosition.transform.localEulerAngles = new Vector3(15, 0, 0);
 
         if (texturesWall.SelectedItem().rarity.ToUpper() == "COMMON")
         {
             priceText.text = "<color=white>20</color>";
-            co = "cyan";
+            rarityColor = "cyan";
             currentPrice = 20;
         }
         else if (texturesWall.SelectedItem().rarity.ToUpper() == "RARE")
         {
             currentPrice = 80;
             priceText.text = "<color=white>80</color>";
-            co = "orange";
+            rarityColor = "orange";
         }
         else if (texturesWall.SelectedItem().rarity.ToUpper() == "EPIC")
         {
             currentPrice = 150;
             priceText.text = "<color=white>150</color>";
-            co = "purple";
+            rarityColor = "purple";
         }
         else if (texturesWall.SelectedItem().rarity.ToUpper() == "LEGENDARY")
         {
             currentPrice = 300;
             priceText.text = "<color=white>300</color>";
-            co = "yellow";
+            rarityColor = "yellow";
         }
 
-        rarityText.text = "<color=" + co + ">(" + texturesWall.SelectedItem().rarity + ")</color>";
+        rarityText.text = "<color=" + rarityColor + ">(" + texturesWall.SelectedItem().rarity + ")</color>";
     }
 
     void UpdateFloorUI()
     {
-        string co = "black";
+        string rarityColor = "black";
         GetComponent<CameraPositionController>().customizePosition.transform.localEulerAngles = new Vector3(55,0,0);
         selectedObject.text = texturesFloor.SelectedItem().name;
         if (texturesFloor.SelectedItem().rarity.ToUpper() == "COMMON")
         {
             currentPrice = 20;
             priceText.text = "<color=white>20</color>";
-            co = "cyan";
+            rarityColor = "cyan";
         }
         else if (texturesFloor.SelectedItem().rarity.ToUpper() == "RARE")
         {
             currentPrice = 80;
             priceText.text = "<color=white>80</color>";
-            co = "orange";
+            rarityColor = "orange";
         }
         else if (texturesFloor.SelectedItem().rarity.ToUpper() == "EPIC")
         {
             currentPrice = 150;
             priceText.text = "<color=white>150</color>";
-            co = "purple";
+            rarityColor = "purple";
         }
         else if (texturesFloor.SelectedItem().rarity.ToUpper() == "LEGENDARY")
         {
             currentPrice = 300;
             priceText.text = "<color=white>300</color>";
-            co = "yellow";
+            rarityColor = "yellow";
         }
 
-        rarityText.text = "<color=" + co + ">(" + texturesFloor.SelectedItem().rarity + ")</color>";
+        rarityText.text = "<color=" + rarityColor + ">(" + texturesFloor.SelectedItem().rarity + ")</color>";
     }
 
     void UpdateCupUI()
     {
-        string co = "black";
+        string rarityColor = "black";
 
         selectedObject.text = texturesCup.SelectedItem().name;
 
@@ -754,59 +754,59 @@ public class CustomizeController : MonoBehaviour
         {
             currentPrice = 20;
             priceText.text = "<color=white>20</color>";
-            co = "cyan";
+            rarityColor = "cyan";
         }
         else if (texturesCup.SelectedItem().rarity.ToUpper() == "RARE")
         {
             currentPrice = 80;
             priceText.text = "<color=white>80</color>";
-            co = "orange";
+            rarityColor = "orange";
         }
         else if (texturesCup.SelectedItem().rarity.ToUpper() == "EPIC")
         {
             currentPrice = 150;
             priceText.text = "<color=white>150</color>";
-            co = "purple";
+            rarityColor = "purple";
         }
         else if (texturesCup.SelectedItem().rarity.ToUpper() == "LEGENDARY")
         {
             currentPrice = 300;
             priceText.text = "<color=white>300</color>";
-            co = "yellow";
+            rarityColor = "yellow";
         }
-        rarityText.text = "<color=" + co + ">(" + texturesCup.SelectedItem().rarity + ")</color>";
+        rarityText.text = "<color=" + rarityColor + ">(" + texturesCup.SelectedItem().rarity + ")</color>";
     }
 
     void UpdateAudioUI()
     {
-        string co = "black";
+        string rarityColor = "black";
         selectedObject.text = audios.SelectedItem().name;
         if (audios.SelectedItem().rarity.ToUpper() == "COMMON")
         {
             currentPrice = 20;
             priceText.text = "<color=white>20</color>";
-            co = "cyan";
+            rarityColor = "cyan";
         }
         else if (audios.SelectedItem().rarity.ToUpper() == "RARE")
         {
             currentPrice = 80;
             priceText.text = "<color=white>80</color>";
-            co = "orange";
+            rarityColor = "orange";
         }
         else if (audios.SelectedItem().rarity.ToUpper() == "EPIC")
         {
             currentPrice = 150;
             priceText.text = "<color=white>150</color>";
-            co = "purple";
+            rarityColor = "purple";
         }
         else if (audios.SelectedItem().rarity.ToUpper() == "LEGENDARY")
         {
             currentPrice = 300;
             priceText.text = "<color=white>300</color>";
-            co = "yellow";
+            rarityColor = "yellow";
         }
 
-        rarityText.text = "<color=" + co + ">(" + audios.SelectedItem().rarity + ")</color>";
+        rarityText.text = "<color=" + rarityColor + ">(" + audios.SelectedItem().rarity + ")</color>";
     }
 
     public void DownClick()
@@ -902,7 +902,7 @@ public class CustomizeController : MonoBehaviour
     /// Dropdown change handler. It reverts any locked preview before switching, so an unbought look
     /// is never left applied.
     /// </summary>
-    private void bt(int a)
+    private void OnDropdownValueChange(int value)
     {
         // This guard matters because the handler can fire before the handlers are built.
         if (texturesTable != null)
