@@ -173,8 +173,8 @@ public class CupController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Shared accumulator: every caller feeds the same elapsed time, and it resets to zero only when it
-    /// reaches the threshold.
+    /// Shared accumulator: every caller feeds the same elapsed time, and it resets to zero only
+    /// when it reaches the threshold.
     /// </summary>
     public bool IsTime(float seconds) {
         elapsed += Time.deltaTime;
