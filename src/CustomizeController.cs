@@ -884,6 +884,7 @@ public class CustomizeController : MonoBehaviour
         bottomBar.GetComponent<MoveBackAndForth>().Show();
         buttonLeft.GetComponent<MoveBackAndForth>().Show();
         buttonRight.GetComponent<MoveBackAndForth>().Show();
+        OnDropdownValueChange(dropdown.value);
     }
 
     public void HideDropDown()

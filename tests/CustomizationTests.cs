@@ -27,9 +27,11 @@ public class CustomizationTests : GameTest
         o = Play("click button_right", "show");
         Assert.Contains("cups 04Gold_legendary", o);
         Assert.Contains("[Button] Not enough Caps (off)", o);
-        // Leaving reverts the locked preview to the look last chosen.
+        // Leaving reverts the locked preview to the look last chosen, and the shop shows that look again.
         o = Play("back", "wait 2", "tap table", "wait 1", "show");
         Assert.Contains("cups 03Chrome_epic", o);
+        Assert.Contains("title: Chrome", o);
+        Assert.Contains("[Button] Owned (off)", o);
         Assert.Contains("text_caps: 150", o);
 
         // Stepping onto an owned look chooses it; a locked one after it reverts to that look.
