@@ -45,18 +45,16 @@ public static class Data
         }
     }
 
-    public static void SaveObject(string tag, object o, string fileType = "dat")
+    /// <summary>
+    /// The index is keyed on name plus type, so saving again adds no duplicate entry.
+    /// </summary>
+    static void AddToIndex(string tag, string fileType)
     {
         bool foundInfo = false;
-        BinaryFormatter bf = new BinaryFormatter();
-        // File.Create overwrites an existing file with the same tag and type.
-        using FileStream file = File.Create(Application.persistentDataPath + "//" + tag + "." + fileType);
-
         SavedInfo newInfo = new SavedInfo();
         newInfo.filename = tag;
         newInfo.fileType = fileType;
 
-        // The index is keyed on name plus type, so saving again adds no duplicate entry.
         for (int i = 0; i < savedInfos.Count; i++)
         {
             if (savedInfos[i].filename == newInfo.filename && newInfo.fileType == savedInfos[i].fileType)
@@ -70,6 +68,15 @@ public static class Data
         }
 
         SaveInfo();
+    }
+
+    public static void SaveObject(string tag, object o, string fileType = "dat")
+    {
+        BinaryFormatter bf = new BinaryFormatter();
+        // File.Create overwrites an existing file with the same tag and type.
+        using FileStream file = File.Create(Application.persistentDataPath + "//" + tag + "." + fileType);
+
+        AddToIndex(tag, fileType);
         // o's type must be marked Serializable or Serialize throws.
         bf.Serialize(file, o);
         file.Close();
@@ -78,27 +85,10 @@ public static class Data
 
     public static void SaveObjectArray<T>(string tag, T[] o, string fileType = "dat") where T : new()
     {
-        bool foundInfo = false;
         BinaryFormatter bf = new BinaryFormatter();
         using FileStream file = File.Create(Application.persistentDataPath + "//" + tag + "." + fileType);
 
-        SavedInfo newInfo = new SavedInfo();
-        newInfo.filename = tag;
-        newInfo.fileType = fileType;
-
-        for (int i = 0; i < savedInfos.Count; i++)
-        {
-            if (savedInfos[i].filename == newInfo.filename && newInfo.fileType == savedInfos[i].fileType)
-            {
-                foundInfo = true;
-            }
-        }
-        if (!foundInfo)
-        {
-            savedInfos.Add(newInfo);
-        }
-
-        SaveInfo();
+        AddToIndex(tag, fileType);
         bf.Serialize(file, o);
         file.Close();
     }

@@ -160,13 +160,12 @@ public class OpenLootbox : MonoBehaviour
     }
     int attemptCount = 0;
 
-    public void OpenLootBox(int index, GameObject lootbox)
+    /// <summary>
+    /// Gives 0 to 99. Bands are cumulative: with commonChance 60 and rareChance 25, 0–59 is
+    /// common and 60–84 is rare. A roll past every band keeps rarity from the previous box.
+    /// </summary>
+    void RollRarity()
     {
-        this.GetComponent<Menu>().HideOpenButton();
-        lootboxItem = LootBoxManager.lootboxes[index];
-        Destroy(lootbox.GetComponent<LootboxShake>());
-        // Gives 0 to 99. Bands are cumulative: with commonChance 60 and rareChance 25, 0–59 is
-        // common and 60–84 is rare. A roll past every band keeps rarity from the previous box.
         int chance = Random.Range(0, 100);
         if (chance < lootboxItem.commonChance)
         {
@@ -184,6 +183,14 @@ public class OpenLootbox : MonoBehaviour
         {
             rarity = "legendary";
         }
+    }
+
+    public void OpenLootBox(int index, GameObject lootbox)
+    {
+        this.GetComponent<Menu>().HideOpenButton();
+        lootboxItem = LootBoxManager.lootboxes[index];
+        Destroy(lootbox.GetComponent<LootboxShake>());
+        RollRarity();
 
         
         // RandomizeItem increments attemptCount, so this stops after 1000 attempts even if every
@@ -196,23 +203,7 @@ public class OpenLootbox : MonoBehaviour
             if (selected == null)
             {
                 isAllowedItem = false;
-                 chance = Random.Range(0, 100);
-                if (chance < lootboxItem.commonChance)
-                {
-                    rarity = "common";
-                }
-                else if (chance - lootboxItem.commonChance < lootboxItem.rareChance)
-                {
-                    rarity = "rare";
-                }
-                else if ((chance - lootboxItem.commonChance - lootboxItem.rareChance) < lootboxItem.epicChance)
-                {
-                    rarity = "epic";
-                }
-                else if ((chance - lootboxItem.commonChance - lootboxItem.rareChance - lootboxItem.epicChance) < lootboxItem.legeChance)
-                {
-                    rarity = "legendary";
-                }
+                RollRarity();
             }
 
         } while (!isAllowedItem && attemptCount < 1000);
